@@ -83,6 +83,21 @@ public class DataManager : SingletonMonoBehaviour<DataManager> {
 		DispHowTo3,					// ヒントを表示した3
 		DispHowTo4,					// ヒントを表示した4
 
+		FirstBackStage1,			// ステージ1に初めて戻った
+		Leak,						// 水漏れを見た
+		DogTalk2,					// イヌとはなした2
+		Baloon2,					// 吹き出しを表示した2
+		CleaningHenhouse,			// 鶏小屋を掃除した
+		StageIsCleared,				// ステージをクリアした
+		GoatTalk,					// ヤギとはなした
+		HayStackExit,				// 干草の山から出た
+		PigCommentOpenGate,			// 柵が開くとブタが言った
+		OpenHole03_04_01,			// 穴を開けた(シーン3-4 1
+		OpenHole03_04_05,			// 穴を開けた(シーン3-4 5
+		DispBoxPazzle,				// 箱のパズルを表示した
+		ClearMaze,					// 迷路を解いた
+		ClearRoulette,				// ルーレットを解いた
+
 		/// <summary>
 		/// Count sizes the flag loops and the save keys. New flags have to go before it, and
 		/// inserting one in the middle moves the saved key index of every later flag.
@@ -583,7 +598,7 @@ public class DataManager : SingletonMonoBehaviour<DataManager> {
 	/// <summary>
 	/// データ格納変数
 	/// </summary>
-	public bool[] progressFlags;
+	public bool[] progressFlags = new bool[(int)ProgressFlag.Count];
 	/// <summary>
 	/// The scene and place both start at 1. InitData sets them back to 1.
 	/// </summary>
@@ -628,8 +643,7 @@ public class DataManager : SingletonMonoBehaviour<DataManager> {
 
 		// プログレスフラグの初期化
 		for(int i=0; i<(int)ProgressFlag.Count; i++) {
-			// This loop indexes progressFlags up to ProgressFlag.Count - 1, so the array must
-			// already hold at least Count entries. Nothing here allocates it.
+			// progressFlags is allocated with Count entries where it is declared.
 			progressFlags[i] = false;
 		}
 

@@ -47,6 +47,11 @@ public class ItemBehaviour : MonoBehaviour
 	//直前のコメントID
 	public static PigComment.CommentID lastPigCommentID = PigComment.CommentID.None;
 
+	//シーン遷移の方向
+	public enum direction { left = 1, right, front }
+	//シーン番号
+	public enum scene { scene_1 = 1, scene_2, scene_3, scene_4 }
+
 	//clear表示中
 	public static bool dispClear = false;
 	//現在のクリアID

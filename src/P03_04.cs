@@ -783,7 +783,7 @@ public class P03_04 : MonoBehaviour {
 					SingletonMonoBehaviour<SoundManager>.Instance.callSound(SoundManager.Sound.Rabbit);
 					GameObject.Find("Canvas/Text/AnimalTalk").GetComponent<RubyText>().setText(RabbitTalk[DataManager.Language,7]);
 				}
-				else if(ItemBehaviour.itemUI.selectItem != DataManager.Item.none)
+				else if(ItemBehaviour.itemUI.selectItem != DataManager.Item.None)
 				{
 					rabbitTalkFrame = 1;
 					rabbitTalk = 0;

@@ -45,7 +45,7 @@ public class Stage02 : ItemBehaviour
 		itemUI.reloadItemList();
 
 		string unitId = "/YOUR_NETWORK_CODE/YOUR_AD_UNIT_ID";
-		var bannerView = new GoogleMobileAds.Api.BannerView(unitId, GoogleMobileAds.Api.AdSize.Banner,
+		var bannerView = new GoogleMobileAds.Api.BannerView(unitId, GoogleMobileAds.Api.AdsSize.Banner,
 			GoogleMobileAds.Api.AdPosition.Bottom);
 		var request = new GoogleMobileAds.Api.AdRequest.Builder().Build();
 		bannerView.LoadAd(request);
