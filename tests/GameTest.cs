@@ -46,17 +46,36 @@ public abstract class GameTest : IDisposable
 
 	protected static bool Flag(DataManager.ProgressFlag flag) { return Data.progressFlags[(int)flag]; }
 
+	/// <summary>The levels loaded since the test began, in order.</summary>
+	protected readonly List<string> Loaded = new List<string>();
+	readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
+
+	/// <summary>Says how a level's objects are made when it loads.</summary>
+	protected void Builds(string name, Action create) { builders[name] = create; }
+
 	/// <summary>Creates a level as its load does, then runs its first frame.</summary>
-	protected static void Level(string name, Action create)
+	protected void Level(string name, Action create)
 	{
+		Builds(name, create);
 		Host.LevelLoader = level =>
 		{
+			Loaded.Add(level);
 			Levels.Made.Clear();
-			if (level == name) create();
+			Action build;
+			if (builders.TryGetValue(level, out build)) build();
 		};
 		Application.LoadLevel(name);
 		Host.Step();
 		Host.Step();
+	}
+
+	protected static Camera MainCamera { get { return Find("Main Camera").GetComponent<Camera>(); } }
+
+	/// <summary>Taps the middle of an object through the main camera.</summary>
+	protected static void Tap(string path)
+	{
+		Vector3 at = Find(path).transform.position;
+		Levels.Tap(MainCamera, at.x, at.y);
 	}
 
 	/// <summary>Steps until the level has loaded; false if it does not within the frames.</summary>
