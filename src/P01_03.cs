@@ -275,7 +275,7 @@ public class P01_03 : MonoBehaviour {
 				return;
 			} else if (collider.gameObject.name == "GateTouch") {
 				if (SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.GoatGet]) {
-					if (SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.HayStackExit]) {
+					if (SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.OpenGate]) {
 						SoundManager.Instance.callSound(SoundManager.Sound.Move);
 						SingletonMonoBehaviour<DataManager>.Instance.movePlace = 1;
 						FadeManager.Instance.LoadLevel("Stage03", 1.0f);

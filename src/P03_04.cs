@@ -804,7 +804,7 @@ public class P03_04 : MonoBehaviour {
 			else if(collision[i].name=="Chest")
 			{
 				//箱
-				if(SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.DispBoxPazzle]==false)
+				if(SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.OpenBoxLock]==false)
 				{
 					GameObject.Find("Scenes/03_04").transform.FindChild("SlantKeyPanel").gameObject.SetActive(true);
 					// This freezes Update until closePazzle.

@@ -252,7 +252,7 @@ public class P04_01 : MonoBehaviour
 			}
 			else if(item.name == "Maze")
 			{
-				if(SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.ClearMaze] == false)
+				if(SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.OpenMazeLock] == false)
 				{
 					// Opening a puzzle sets dispPazzle, which blocks Update until closePazzle;
 					// firstTapPoint is reset so the same touch cannot count as a swipe.
@@ -287,7 +287,7 @@ public class P04_01 : MonoBehaviour
 			}
 			else if(item.name == "Toolbox")
 			{
-				if(SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.ClearRoulette] == false)
+				if(SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.OpenRouletteLock] == false)
 				{
 					dispPazzle = true;
 					GameObject.Find("Scenes/04_01").transform.FindChild("RoulettePanel").gameObject.SetActive(true);

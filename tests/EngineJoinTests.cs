@@ -54,7 +54,7 @@ public class EngineJoinTests : GameTest
 		InitAndSet(DataManager.ProgressFlag.GetRope);
 		Level("Title", Levels.GameMain);
 		Assert.Same(first, Data);
-		Assert.True(Flag(DataManager.ProgressFlag.GetRope));
+		Assert.True(IsSet(DataManager.ProgressFlag.GetRope));
 		GameObject second = Levels.Made["GameMain"];
 		Assert.NotSame(first.gameObject, second);
 		Assert.Null(second.GetComponent<DataManager>());

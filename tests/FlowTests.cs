@@ -61,7 +61,7 @@ public class FlowTests : GameTest
 		TitleLevel();
 		Host.Step(60);
 		Tap("Title/Top/NewGame");
-		Assert.False(Flag(DataManager.ProgressFlag.Awake));
+		Assert.False(IsSet(DataManager.ProgressFlag.Awake));
 		Assert.Empty(Data.HavingItemList);
 		Assert.True(RunUntil("Opening", 100));
 	}
@@ -100,7 +100,7 @@ public class FlowTests : GameTest
 		Tap("Title/Top/Continue");
 		Assert.True(RunUntil("Stage03", 100));
 		Assert.Equal(2, Data.movePlace);
-		Assert.True(Flag(DataManager.ProgressFlag.GetRope));
+		Assert.True(IsSet(DataManager.ProgressFlag.GetRope));
 		Assert.Equal(new[] { DataManager.Item.Rope, DataManager.Item.Carrot }, Data.HavingItemList);
 	}
 

@@ -44,7 +44,7 @@ public abstract class GameTest : IDisposable
 
 	protected static DataManager Data { get { return SingletonMonoBehaviour<DataManager>.Instance; } }
 
-	protected static bool Flag(DataManager.ProgressFlag flag) { return Data.progressFlags[(int)flag]; }
+	protected static bool IsSet(DataManager.ProgressFlag flag) { return Data.progressFlags[(int)flag]; }
 
 	/// <summary>The levels loaded since the test began, in order.</summary>
 	protected readonly List<string> Loaded = new List<string>();
@@ -69,7 +69,7 @@ public abstract class GameTest : IDisposable
 		Host.Step();
 	}
 
-	protected static Camera MainCamera { get { return Find("Main Camera").GetComponent<Camera>(); } }
+	protected static Camera MainCamera { get { return (Find("Main Camera") ?? Find("UI/Camera")).GetComponent<Camera>(); } }
 
 	/// <summary>Taps the middle of an object through the main camera.</summary>
 	protected static void Tap(string path)

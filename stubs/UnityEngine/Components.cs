@@ -140,7 +140,7 @@ namespace UnityEngine
 		public static Collider2D[] OverlapPointAll(Vector2 point) { return Colliders().Where(c => c.Holds(point)).ToArray(); }
 		public static Collider2D OverlapPoint(Vector2 point) { return Colliders().FirstOrDefault(c => c.Holds(point)); }
 
-		/// <summary>Moves each body by its velocity, then sends trigger enter and exit between overlapping colliders.</summary>
+		/// <summary>Moves each body by its velocity, then sends trigger exit, then enter, between colliders that stopped or started overlapping.</summary>
 		internal static void Simulate(float deltaTime)
 		{
 			foreach (GameObject root in Host.roots.ToArray())
@@ -153,9 +153,9 @@ namespace UnityEngine
 			for (int i = 0; i < all.Length; i++)
 				for (int j = i + 1; j < all.Length; j++)
 					if (all[i].Overlaps(all[j])) now.Add(Tuple.Create(all[i], all[j]));
-			foreach (Tuple<Collider2D, Collider2D> pair in now.Where(p => !touching.Contains(p)).ToArray()) Tell(pair, "OnTriggerEnter2D");
 			foreach (Tuple<Collider2D, Collider2D> pair in touching.Where(p => !now.Contains(p)).ToArray())
 				if (pair.Item1 && pair.Item2) Tell(pair, "OnTriggerExit2D");
+			foreach (Tuple<Collider2D, Collider2D> pair in now.Where(p => !touching.Contains(p)).ToArray()) Tell(pair, "OnTriggerEnter2D");
 			touching = now;
 		}
 

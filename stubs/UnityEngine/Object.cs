@@ -97,7 +97,7 @@ namespace UnityEngine
 				foreach (GameObject go in child.gameObject.Tree()) yield return go;
 		}
 
-		public T AddComponent<T>() where T : Component, new() { return (T)AddComponent(typeof(T)); }
+		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
 		public Component AddComponent(Type type)
 		{

@@ -1,0 +1,49 @@
+using System.Linq;
+using UnityEngine;
+
+/// <summary>A stage level loaded over the kept managers, with the flags, items and place a player has then.</summary>
+public abstract class StageTest : GameTest
+{
+	protected void Stage(int stage, int place, DataManager.ProgressFlag[] flags, params DataManager.Item[] items)
+	{
+		Level("Splash", Levels.GameMain);
+		DataManager.InitData();
+		foreach (DataManager.ProgressFlag flag in flags) Data.progressFlags[(int)flag] = true;
+		Data.HavingItemList.AddRange(items);
+		Data.movePlace = place;
+		Level("Stage0" + stage, () => Stages.Stage(stage));
+	}
+
+	/// <summary>The flags set when the tutorial pages have all been seen.</summary>
+	protected static DataManager.ProgressFlag[] Seen(params DataManager.ProgressFlag[] flags)
+	{
+		return flags.Concat(new[] { DataManager.ProgressFlag.DispHowTo1, DataManager.ProgressFlag.DispHowTo2,
+			DataManager.ProgressFlag.DispHowTo3, DataManager.ProgressFlag.DispHowTo4 }).ToArray();
+	}
+
+	protected static ItemUI Items { get { return Find("UI/Item").GetComponent<ItemUI>(); } }
+
+	/// <summary>Taps the item's frame in the bar, which selects it.</summary>
+	protected static void Select(DataManager.Item item)
+	{
+		int index = Data.HavingItemList.IndexOf(item);
+		Levels.Tap(Find("UI/Camera").GetComponent<Camera>(), -2.56f + 1.26f * index, -3.65f);
+		Host.Step();
+	}
+
+	/// <summary>Presses at a world point, moves the pointer there in steps, and releases.</summary>
+	protected static void Drag(float fromX, float fromY, float toX, float toY, int steps = 5)
+	{
+		Camera camera = Find("UI/Camera").GetComponent<Camera>();
+		Host.MousePosition = Levels.ScreenPoint(camera, fromX, fromY);
+		Host.MousePressed = true;
+		Host.Step();
+		for (int i = 1; i <= steps; i++)
+		{
+			Host.MousePosition = Levels.ScreenPoint(camera, fromX + (toX - fromX) * i / steps, fromY + (toY - fromY) * i / steps);
+			Host.Step();
+		}
+		Host.MousePressed = false;
+		Host.Step();
+	}
+}
