@@ -12,6 +12,8 @@ public abstract class StageTest : GameTest
 		Data.HavingItemList.AddRange(items);
 		Data.movePlace = place;
 		Level("Stage0" + stage, () => Stages.Stage(stage));
+		// The ads' first loads answer.
+		Host.Step();
 	}
 
 	/// <summary>The flags set when the tutorial pages have all been seen.</summary>

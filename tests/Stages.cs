@@ -76,6 +76,8 @@ public static class Stages
 		GameObject controller = Levels.Make(level);
 		AudioSource bgm = controller.AddComponent<AudioSource>();
 		controller.AddComponent<Interstitial>().audio = bgm;
+		// The controller's Update runs first, so a tap that closes a window does not reach the places.
+		ItemBehaviour script = (ItemBehaviour)controller.AddComponent(Type.GetType(level + ", Game"));
 		Common();
 		for (int i = 0; i < places.Length; i++)
 		{
@@ -86,7 +88,6 @@ public static class Stages
 		}
 		foreach (string entry in new[] { Stage1, Stage2, Stage3, Stage4 }[stage - 1]) Place(entry);
 		Panels(stage);
-		ItemBehaviour script = (ItemBehaviour)controller.AddComponent(Type.GetType(level + ", Game"));
 		ItemUI items = Levels.Make("UI/Item").AddComponent<ItemUI>();
 		items.ItemFrameBase = ItemFrame();
 		items.itemDelegate = script;
