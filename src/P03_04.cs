@@ -217,7 +217,7 @@ public class P03_04 : MonoBehaviour {
 					GameObject.Find("Scenes").transform.FindChild("03_04/HoleRabbit").gameObject.GetComponent<SpriteRenderer>().sprite = ItemBehaviour.GetSprite("03/04/RabbitAnim","rabit_0");
 					SingletonMonoBehaviour<SoundManager>.Instance.callSound(SoundManager.Sound.Rabbit);
 					GameObject.Find("Canvas/Text/AnimalTalk").GetComponent<RubyText>().setText(RabbitTalk[DataManager.Language,8]);
-					GameObject.Find("Scenes/03_04/RabbitBalloon").gameObject.SetActive(true);
+					GameObject.Find("Scenes/03_04").transform.FindChild("RabbitBalloon").gameObject.SetActive(true);
 				}
 			}
 		}

@@ -11,8 +11,6 @@ public class StagePlayTests : StageTest
 {
 	static string TextOf(string path) { return Find(path).GetComponent<Text>().text; }
 
-	static Camera UICamera { get { return Find("UI/Camera").GetComponent<Camera>(); } }
-
 	static Vector3 Frame(int index) { return new Vector3(-2.56f + 1.26f * index, -3.65f, 0f); }
 
 	[Fact]
@@ -26,6 +24,24 @@ public class StagePlayTests : StageTest
 		Assert.True(Levels.Made["Scenes/01_02/Egg"].activeSelf);
 		Assert.False(Levels.Made["Scenes/01_02/BigBasket"].activeSelf);
 		Assert.False(Levels.Made["Scenes/01_01/Cat/Sleep"].activeSelf);
+	}
+
+	static Flag[] All { get { return Enumerable.Range(0, (int)Flag.Count).Select(i => (Flag)i).ToArray(); } }
+
+	[Fact]
+	public void EveryStageReplaysAFullSave()
+	{
+		Stage(2, 1, All);
+		Assert.False(Levels.Made["Scenes/02_01/Shed/Blackboard/Text"].activeSelf);
+		Assert.True(Levels.Made["Scenes/02_01/GortShadow"].activeSelf);
+		Stage(3, 1, All);
+		Assert.False(Levels.Made["Scenes/03_01/Wool"].activeSelf);
+		Assert.False(Levels.Made["Scenes/03_01/Sheep/sheep_0"].activeSelf);
+		Assert.True(Levels.Made["Scenes/03_03/Horse/Saddle"].activeSelf);
+		Stage(4, 2, All);
+		Assert.False(Levels.Made["Scenes/04_01/Stage/Rope"].activeSelf);
+		Assert.False(Levels.Made["Scenes/04_02/Stage/Hood"].activeSelf);
+		Assert.Equal(90f, Levels.Made["Scenes/04_01/Stage/Bucket"].transform.localEulerAngles.z);
 	}
 
 	[Fact]

@@ -1,5 +1,7 @@
+using System;
 using System.Linq;
 using UnityEngine;
+using Xunit;
 
 /// <summary>A stage level loaded over the kept managers, with the flags, items and place a player has then.</summary>
 public abstract class StageTest : GameTest
@@ -23,20 +25,36 @@ public abstract class StageTest : GameTest
 			DataManager.ProgressFlag.DispHowTo3, DataManager.ProgressFlag.DispHowTo4 }).ToArray();
 	}
 
+	protected static Camera UICamera { get { return Find("UI/Camera").GetComponent<Camera>(); } }
+
+	/// <summary>
+	/// Steps until the condition holds, tapping an empty spot now and then as a player does to
+	/// go on through talks; fails if it does not hold within the frames.
+	/// </summary>
+	protected static void Until(Func<bool> done, int frames = 800)
+	{
+		for (int i = 0; i < frames && !done(); i++)
+		{
+			if (i % 18 == 17) Levels.Tap(UICamera, -1.5f, 0f);
+			else Host.Step();
+		}
+		Assert.True(done());
+	}
+
 	protected static ItemUI Items { get { return Find("UI/Item").GetComponent<ItemUI>(); } }
 
 	/// <summary>Taps the item's frame in the bar, which selects it.</summary>
 	protected static void Select(DataManager.Item item)
 	{
 		int index = Data.HavingItemList.IndexOf(item);
-		Levels.Tap(Find("UI/Camera").GetComponent<Camera>(), -2.56f + 1.26f * index, -3.65f);
+		Levels.Tap(UICamera, -2.56f + 1.26f * index, -3.65f);
 		Host.Step();
 	}
 
 	/// <summary>Presses at a world point, moves the pointer there in steps, and releases.</summary>
 	protected static void Drag(float fromX, float fromY, float toX, float toY, int steps = 5)
 	{
-		Camera camera = Find("UI/Camera").GetComponent<Camera>();
+		Camera camera = UICamera;
 		Host.MousePosition = Levels.ScreenPoint(camera, fromX, fromY);
 		Host.MousePressed = true;
 		Host.Step();

@@ -76,8 +76,12 @@ public static class Stages
 		GameObject controller = Levels.Make(level);
 		AudioSource bgm = controller.AddComponent<AudioSource>();
 		controller.AddComponent<Interstitial>().audio = bgm;
-		// The controller's Update runs first, so a tap that closes a window does not reach the places.
+		// The controller's and the items bar's Updates run before the places', so the release of a tap
+		// that closes a window or selects an item is not taken again by a place.
 		ItemBehaviour script = (ItemBehaviour)controller.AddComponent(Type.GetType(level + ", Game"));
+		ItemUI items = Levels.Make("UI/Item").AddComponent<ItemUI>();
+		items.ItemFrameBase = ItemFrame();
+		items.itemDelegate = script;
 		Common();
 		for (int i = 0; i < places.Length; i++)
 		{
@@ -87,10 +91,8 @@ public static class Stages
 			places[i].GetField("camera").SetValue(place, camera);
 		}
 		foreach (string entry in new[] { Stage1, Stage2, Stage3, Stage4 }[stage - 1]) Place(entry);
+		if (stage == 1) Levels.Made["Scenes/01_02/Dog"].AddComponent<Animator>();
 		Panels(stage);
-		ItemUI items = Levels.Make("UI/Item").AddComponent<ItemUI>();
-		items.ItemFrameBase = ItemFrame();
-		items.itemDelegate = script;
 	}
 
 	static Type[] PlaceTypes(int stage)
