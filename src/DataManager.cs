@@ -83,20 +83,21 @@ public class DataManager : SingletonMonoBehaviour<DataManager> {
 		DispHowTo3,					// ヒントを表示した3
 		DispHowTo4,					// ヒントを表示した4
 
-		FirstBackStage1,			// ステージ1に初めて戻った
-		Leak,						// 水漏れを見た
-		DogTalk2,					// イヌとはなした2
-		Baloon2,					// 吹き出しを表示した2
-		CleaningHenhouse,			// 鶏小屋を掃除した
-		StageIsCleared,				// ステージをクリアした
-		GoatTalk,					// ヤギとはなした
-		HayStackExit,				// 干草の山から出た
-		PigCommentOpenGate,			// 柵が開くとブタが言った
-		OpenHole03_04_01,			// 穴を開けた(シーン3-4 1
-		OpenHole03_04_05,			// 穴を開けた(シーン3-4 5
-		DispBoxPazzle,				// 箱のパズルを表示した
-		ClearMaze,					// 迷路を解いた
-		ClearRoulette,				// ルーレットを解いた
+		// 場所のスクリプトが名前で参照するフラグ（既存の番号を変えないよう末尾に追加）
+		FirstBackStage1,
+		Leak,
+		DogTalk2,
+		Baloon2,
+		CleaningHenhouse,
+		StageIsCleared,
+		GoatTalk,
+		HayStackExit,
+		PigCommentOpenGate,
+		OpenHole03_04_01,
+		OpenHole03_04_05,
+		DispBoxPazzle,
+		ClearMaze,
+		ClearRoulette,
 
 		/// <summary>
 		/// Count sizes the flag loops and the save keys. New flags have to go before it, and

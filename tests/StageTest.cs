@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>A stage level loaded over the kept managers, with the flags, items and place a player has then.</summary>
@@ -24,6 +25,8 @@ public abstract class StageTest : GameTest
 		return flags.Concat(new[] { DataManager.ProgressFlag.DispHowTo1, DataManager.ProgressFlag.DispHowTo2,
 			DataManager.ProgressFlag.DispHowTo3, DataManager.ProgressFlag.DispHowTo4 }).ToArray();
 	}
+
+	protected static string TextOf(string path) { return Find(path).GetComponent<Text>().text; }
 
 	protected static Camera UICamera { get { return Find("UI/Camera").GetComponent<Camera>(); } }
 
