@@ -49,11 +49,10 @@ namespace UnityEngine
 		/// <summary>A copy of the object, its children and its components' field values, at the root.</summary>
 		public static Object Instantiate(Object original)
 		{
-			GameObject source = original as GameObject ?? ((Component)original).gameObject;
+			GameObject source = (GameObject)original;
 			GameObject copy = source.CopyTree(null);
 			copy.name = source.name + "(Clone)";
 			Host.Refresh(copy);
-			if (original is Component) return copy.components[source.components.IndexOf((Component)original)];
 			return copy;
 		}
 	}
@@ -65,7 +64,6 @@ namespace UnityEngine
 		internal bool keptOnLoad;
 		internal bool isAsset;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, false) { }
 		internal GameObject(string name, bool asset)
 		{
@@ -171,8 +169,6 @@ namespace UnityEngine
 		public override string name { get { return go.name; } set { go.name = value; } }
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
 		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
-		public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
-		public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
 
 		internal virtual Component CopyFor(GameObject owner)
 		{
@@ -226,7 +222,6 @@ namespace UnityEngine
 		public Transform parent { get { return parentTransform; } set { SetParent(value); } }
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
 		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 
 		/// <summary>Keeps the world position, as Unity does by default.</summary>
 		public void SetParent(Transform newParent)
@@ -250,7 +245,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform Find(string path) { return FindChild(path); }
 
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
