@@ -8,8 +8,6 @@ using Item = DataManager.Item;
 /// <summary>The taps of every place, from the flags and items a player has at that point.</summary>
 public class PlaceTests : StageTest
 {
-	static bool Has(Item item) { return Data.HavingItemList.Contains(item); }
-
 	/// <summary>Selects an item, then taps the object with it.</summary>
 	static void Use(Item item, string path)
 	{

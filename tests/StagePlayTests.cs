@@ -9,8 +9,6 @@ using Item = DataManager.Item;
 /// <summary>The stage controllers, the items bar, the hint bee, saving and resuming, the how-to pages and the pig.</summary>
 public class StagePlayTests : StageTest
 {
-	static Vector3 Frame(int index) { return new Vector3(-2.56f + 1.26f * index, -3.65f, 0f); }
-
 	[Fact]
 	public void AStageShowsOnlyTheSavedPlaceAndReplaysTheSavedFlags()
 	{

@@ -46,11 +46,14 @@ public abstract class StageTest : GameTest
 
 	protected static ItemUI Items { get { return Find("UI/Item").GetComponent<ItemUI>(); } }
 
+	/// <summary>Where the items bar's frame of that index sits before the bar is scrolled.</summary>
+	protected static Vector3 Frame(int index) { return new Vector3(-2.56f + 1.26f * index, -3.65f, 0f); }
+
 	/// <summary>Taps the item's frame in the bar, which selects it.</summary>
 	protected static void Select(DataManager.Item item)
 	{
-		int index = Data.HavingItemList.IndexOf(item);
-		Levels.Tap(UICamera, -2.56f + 1.26f * index, -3.65f);
+		Vector3 frame = Frame(Data.HavingItemList.IndexOf(item));
+		Levels.Tap(UICamera, frame.x, frame.y);
 		Host.Step();
 	}
 

@@ -152,7 +152,7 @@ namespace UnityEngine
 			HashSet<Tuple<Collider2D, Collider2D>> now = new HashSet<Tuple<Collider2D, Collider2D>>();
 			for (int i = 0; i < all.Length; i++)
 				for (int j = i + 1; j < all.Length; j++)
-					if (all[i].Overlaps(all[j])) now.Add(Tuple.Create(all[i], all[j]));
+					if (all[i].Overlaps(all[j])) now.Add(all[i].id < all[j].id ? Tuple.Create(all[i], all[j]) : Tuple.Create(all[j], all[i]));
 			foreach (Tuple<Collider2D, Collider2D> pair in touching.Where(p => !now.Contains(p)).ToArray())
 				if (pair.Item1 && pair.Item2) Tell(pair, "OnTriggerExit2D");
 			foreach (Tuple<Collider2D, Collider2D> pair in now.Where(p => !touching.Contains(p)).ToArray()) Tell(pair, "OnTriggerEnter2D");

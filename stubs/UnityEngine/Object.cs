@@ -8,6 +8,8 @@ namespace UnityEngine
 {
 	public class Object
 	{
+		static int created;
+		internal readonly int id = ++created;
 		internal bool destroyed;
 		protected string objectName;
 
