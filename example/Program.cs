@@ -10,6 +10,8 @@ public static class Program
 {
 	public static int Main(string[] args)
 	{
+		// The game's first language is Japanese, with readings over the text; "en" plays it in English.
+		Host.Language = args.Length > 0 && args[0] == "en" ? SystemLanguage.English : SystemLanguage.Japanese;
 		Host.LevelLoader = level =>
 		{
 			Console.WriteLine("== level " + level);
