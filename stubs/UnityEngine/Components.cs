@@ -130,11 +130,9 @@ namespace UnityEngine
 
 		static IEnumerable<Collider2D> Colliders()
 		{
-			foreach (GameObject root in Host.roots.ToArray())
-				foreach (GameObject go in root.Tree())
-					if (go.activeInHierarchy)
-						foreach (Collider2D c in go.GetComponents<Collider2D>())
-							if (c.enabled) yield return c;
+			foreach (GameObject go in Host.ActiveObjects())
+				foreach (Collider2D c in go.GetComponents<Collider2D>())
+					if (c.enabled) yield return c;
 		}
 
 		public static Collider2D[] OverlapPointAll(Vector2 point) { return Colliders().Where(c => c.Holds(point)).ToArray(); }
@@ -143,11 +141,9 @@ namespace UnityEngine
 		/// <summary>Moves each body by its velocity, then sends trigger exit, then enter, between colliders that stopped or started overlapping.</summary>
 		internal static void Simulate(float deltaTime)
 		{
-			foreach (GameObject root in Host.roots.ToArray())
-				foreach (GameObject go in root.Tree())
-					if (go.activeInHierarchy)
-						foreach (Rigidbody2D body in go.GetComponents<Rigidbody2D>())
-							body.transform.position = body.transform.position + new Vector3(body.velocity.x * deltaTime, body.velocity.y * deltaTime, 0f);
+			foreach (GameObject go in Host.ActiveObjects())
+				foreach (Rigidbody2D body in go.GetComponents<Rigidbody2D>())
+					body.transform.position = body.transform.position + new Vector3(body.velocity.x * deltaTime, body.velocity.y * deltaTime, 0f);
 			Collider2D[] all = Colliders().ToArray();
 			HashSet<Tuple<Collider2D, Collider2D>> now = new HashSet<Tuple<Collider2D, Collider2D>>();
 			for (int i = 0; i < all.Length; i++)

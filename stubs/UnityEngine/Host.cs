@@ -90,6 +90,14 @@ namespace UnityEngine
 			Physics2D.Forget();
 		}
 
+		/// <summary>Every active object of the scene, roots first and each tree depth first.</summary>
+		internal static IEnumerable<GameObject> ActiveObjects()
+		{
+			foreach (GameObject root in roots.ToArray())
+				foreach (GameObject go in root.Tree())
+					if (go.activeInHierarchy) yield return go;
+		}
+
 		internal static void Added(Component c, bool wake)
 		{
 			MonoBehaviour m = c as MonoBehaviour;

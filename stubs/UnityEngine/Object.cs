@@ -38,11 +38,9 @@ namespace UnityEngine
 
 		public static Object FindObjectOfType(Type type)
 		{
-			foreach (GameObject root in Host.roots.ToArray())
-				foreach (GameObject go in root.Tree())
-					if (go.activeInHierarchy)
-						foreach (Component c in go.components)
-							if (type.IsInstanceOfType(c) && !c.destroyed) return c;
+			foreach (GameObject go in Host.ActiveObjects())
+				foreach (Component c in go.components)
+					if (type.IsInstanceOfType(c) && !c.destroyed) return c;
 			return null;
 		}
 
@@ -136,15 +134,13 @@ namespace UnityEngine
 		public static GameObject Find(string path)
 		{
 			string[] parts = path.Trim('/').Split('/');
-			foreach (GameObject root in Host.roots.ToArray())
-				foreach (GameObject go in root.Tree())
-				{
-					if (!go.activeInHierarchy) continue;
-					Transform t = go.transform;
-					int i = parts.Length - 1;
-					while (i >= 0 && t != null && t.name == parts[i]) { t = t.parent; i--; }
-					if (i < 0 && (!path.StartsWith("/") || t == null)) return go;
-				}
+			foreach (GameObject go in Host.ActiveObjects())
+			{
+				Transform t = go.transform;
+				int i = parts.Length - 1;
+				while (i >= 0 && t != null && t.name == parts[i]) { t = t.parent; i--; }
+				if (i < 0 && (!path.StartsWith("/") || t == null)) return go;
+			}
 			return null;
 		}
 
