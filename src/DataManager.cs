@@ -84,20 +84,9 @@ public class DataManager : SingletonMonoBehaviour<DataManager> {
 		DispHowTo4,					// ヒントを表示した4
 
 		// 場所のスクリプトが名前で参照するフラグ（既存の番号を変えないよう末尾に追加）
-		FirstBackStage1,
 		Leak,
 		DogTalk2,
-		Baloon2,
 		CleaningHenhouse,
-		StageIsCleared,
-		GoatTalk,
-		HayStackExit,
-		PigCommentOpenGate,
-		OpenHole03_04_01,
-		OpenHole03_04_05,
-		DispBoxPazzle,
-		ClearMaze,
-		ClearRoulette,
 
 		/// <summary>
 		/// Count sizes the flag loops and the save keys. New flags have to go before it, and

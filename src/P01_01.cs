@@ -260,10 +260,10 @@ public class P01_01 : MonoBehaviour
         return;
       } else if(col.gameObject.name == "Cat") {
         
-        // Three cat states. If the stage is cleared and the cat is not yet taken, it talks and
+        // Three cat states. If the pig has woken and the cat is not yet taken, it talks and
         // joins. If it is already taken, it says goodbye and goes back to sleep. Otherwise it only
         // shows the sleeping bubble and a comment.
-        if(SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.StageIsCleared]
+        if(SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.Awake]
           && !SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.CatGet]) {
           col.transform.FindChild("Balloon").gameObject.SetActive(true);
           SingletonMonoBehaviour<SoundManager>.Instance.callSound(SoundManager.Sound.Cat);

@@ -464,7 +464,7 @@ public class P01_02 : MonoBehaviour {
 				ItemBehaviour.dispPigComment(PigComment.CommentID.Basket);
 				dragObj = c.gameObject;
 				break;
-			} else  if (!SingletonMonoBehaviour<DataManager>.Instance.progressFlags[((int)DataManager.ProgressFlag.FirstBackStage1)] && c.gameObject.name == "BigBasket") {
+			} else  if (!SingletonMonoBehaviour<DataManager>.Instance.progressFlags[((int)DataManager.ProgressFlag.Awake)] && c.gameObject.name == "BigBasket") {
 				SingletonMonoBehaviour<SoundManager>.Instance.callSound(SoundManager.Sound.Basket);
 				ItemBehaviour.dispPigComment(PigComment.CommentID.Basket);
 				dragObj = c.gameObject;
@@ -493,13 +493,13 @@ public class P01_02 : MonoBehaviour {
 					GameObject.Find("Scenes").transform.FindChild("01_02/Chicken/Talk").gameObject.GetComponent<SpriteRenderer>().sprite = ItemBehaviour.GetSprite("01/02/ChickenAnim", "chicken_0");
 				}
 			} else if (c.gameObject.name == "Dog") {
-				// Before FirstBackStage1 the dog is asleep and only shows the sleeping balloon.
-				// After it: nothing once DogTalk2 is set, the first talk (step 10) until Baloon2
+				// Before Awake the dog is asleep and only shows the sleeping balloon.
+				// After it: nothing once DogTalk2 is set, the first talk (step 10) until DogTalk1
 				// is set, and the "thirsty" reply (step 0) after that.
-				if (SingletonMonoBehaviour<DataManager>.Instance.progressFlags[((int)DataManager.ProgressFlag.FirstBackStage1)]) {
+				if (SingletonMonoBehaviour<DataManager>.Instance.progressFlags[((int)DataManager.ProgressFlag.Awake)]) {
 					GameObject.Find("Canvas/Text/AnimalTalk").GetComponent<RectTransform>().localPosition = new Vector3(((DataManager.Language == 0) ? 9.6f : 0.0f), 130.5f, 0);
 					if (SingletonMonoBehaviour<DataManager>.Instance.progressFlags[((int)DataManager.ProgressFlag.DogTalk2)]) {
-					} else if (!SingletonMonoBehaviour<DataManager>.Instance.progressFlags[((int)DataManager.ProgressFlag.Baloon2)]) {
+					} else if (!SingletonMonoBehaviour<DataManager>.Instance.progressFlags[((int)DataManager.ProgressFlag.DogTalk1)]) {
 						dogTalkFrame = 1;
 						dogTalk = 10;
 						c.transform.FindChild("Balloon").gameObject.SetActive(true);

@@ -250,7 +250,7 @@ public class P01_03 : MonoBehaviour {
         Collider2D collider = Physics2D.OverlapPoint(worldPoint);
         if (collider != null) {
             if (collider.gameObject.name == "Goat") {
-				if (SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.GoatTalk]) {
+				if (SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.Awake]) {
 					goatTalkFrame = 1;
 					goatTalk = 0;
 					collider.transform.FindChild("Balloon").gameObject.SetActive(true);
@@ -283,7 +283,7 @@ public class P01_03 : MonoBehaviour {
 						// not triggered twice.
 						ItemBehaviour.TouchEnable = false;
 					}
-					else if (SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.PigCommentOpenGate]) {
+					else if (SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.GetBottle]) {
 						SoundManager.Instance.callSound(SoundManager.Sound.OpenGate);
 						gateFrame = 1;
 						ItemBehaviour.dispPigComment(PigComment.CommentID.OpenGate);

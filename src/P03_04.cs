@@ -149,7 +149,7 @@ public class P03_04 : MonoBehaviour {
 					GameObject.Find("Scenes/03_04/Hole"+holeNo).transform.FindChild("Dig").gameObject.SetActive(false);
 					// The shovel is used up only once all five holes are open. This check runs
 					// after every dig finishes.
-					if(SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.OpenHole03_04_01])
+					if(SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.OpenHole03_02])
 					{
 						if(SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.OpenHole03_04_02])
 						{
@@ -157,9 +157,9 @@ public class P03_04 : MonoBehaviour {
 							{
 								if(SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.OpenHole03_04_04])
 								{
-									if(SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.OpenHole03_04_05])
+									if(SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.OpenHole01_04])
 									{
-										SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.GetSchop] = true;
+										SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.DisposalSchop] = true;
 										ItemBehaviour.itemUI.useItem(DataManager.Item.Schop);
 									}
 								}

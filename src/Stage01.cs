@@ -181,8 +181,8 @@ public class Stage01 : ItemBehaviour {
 		// The flag is stored first, then scene objects are updated only when a flag becomes true.
 		// Clearing a flag never hides or restores anything.
 		SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)which] = flag;
-		if (which == DataManager.ProgressFlag.EggGet && flag) {
-			// ニワトリの卵をゲットしたら
+		if (which == DataManager.ProgressFlag.Awake && flag) {
+			// 最初に起きて声を聞いたら
 			GameObject.Find("Scenes").transform.FindChild("01_02/Egg").gameObject.SetActive(true);
 			GameObject.Find("Scenes").transform.FindChild("01_02/BigBasket").gameObject.SetActive(false);
 			GameObject.Find("Scenes").transform.FindChild("01_02/BigBasketShadow").gameObject.SetActive(false);

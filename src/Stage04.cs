@@ -211,7 +211,7 @@ public class Stage04 : ItemBehaviour
 		{
 			GameObject.Find("Scenes").transform.FindChild("04_01/Stage/Maze").gameObject.GetComponent<SpriteRenderer>().sprite = GetSprite("04/01/maze", "maze_4");
 		}
-		else if (which == DataManager.ProgressFlag.OpenMaze && flag)
+		else if (which == DataManager.ProgressFlag.OpenRoulette && flag)
 		{
 			GameObject.Find("Scenes").transform.FindChild("04_01/Stage/Toolbox").gameObject.GetComponent<SpriteRenderer>().sprite = GetSprite("04/01/toolbox", "toolbox_4");
 		}

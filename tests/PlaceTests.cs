@@ -18,7 +18,7 @@ public class PlaceTests : StageTest
 	[Fact]
 	public void TheCatTalksAndJoins()
 	{
-		Stage(1, 1, Seen(Flag.StageIsCleared));
+		Stage(1, 1, Seen(Flag.Awake));
 		Tap("Scenes/01_01/Cat");
 		Assert.Equal("もう！\n朝からなによ！", TextOf("Canvas/Text/AnimalTalk"));
 		Until(() => IsSet(Flag.CatGet));
@@ -50,17 +50,21 @@ public class PlaceTests : StageTest
 	public void TheHenhouseGivesTheChickenTheCheeseAndTheEgg()
 	{
 		Stage(1, 2, Seen());
+		Assert.Null(Find("Scenes/01_02/Egg"));
 		Vector3 big = Find("Scenes/01_02/BigBasket").transform.position;
 		Drag(big.x, big.y, 1.48f, 5.4f);
 		Tap("Scenes/01_02/Chicken");
 		Until(() => IsSet(Flag.ChickenGet));
 		Assert.True(IsSet(Flag.Awake));
+		Assert.Null(Find("Scenes/01_02/BigBasket"));
+		Assert.NotNull(Find("Scenes/01_02/Egg"));
+		Until(() => Find("UI/GetFrame") == null);
 		Vector3 small = Find("Scenes/01_02/SmallBasket").transform.position;
 		Drag(small.x, small.y, -1.12f, 4.9f);
-		Until(() => Find("UI/GetFrame") == null);
 		Tap("Scenes/01_02/Cheese");
 		Until(() => Find("UI/GetFrame") == null);
 		Tap("Scenes/01_02/Egg");
+		Assert.Null(Find("Scenes/01_02/Egg"));
 		Assert.Equal(new[] { Item.Chicken, Item.Cheese, Item.Egg }, Data.HavingItemList);
 		Assert.True(IsSet(Flag.CheeseGet) && IsSet(Flag.EggGet));
 	}
@@ -122,7 +126,7 @@ public class PlaceTests : StageTest
 	[Fact]
 	public void TheGoatHearsThePigOutAndJoins()
 	{
-		Stage(1, 3, Seen(Flag.GoatTalk));
+		Stage(1, 3, Seen(Flag.Awake));
 		Tap("Scenes/01_03/Goat");
 		Until(() => Find("Canvas/Text/Select") != null);
 		Tap("Scenes/01_03/Bottom");
@@ -134,7 +138,7 @@ public class PlaceTests : StageTest
 	[Fact]
 	public void TheGateOpensThenLeadsToStage03()
 	{
-		Stage(1, 3, Seen(Flag.GoatGet, Flag.PigCommentOpenGate));
+		Stage(1, 3, Seen(Flag.GoatGet, Flag.GetBottle));
 		Tap("Scenes/01_03/GateTouch");
 		Until(() => IsSet(Flag.OpenGate));
 		Tap("Scenes/01_03/GateTouch");
@@ -145,7 +149,7 @@ public class PlaceTests : StageTest
 	[Fact]
 	public void TheGateAndTheHintBoardWaitForTheGoat()
 	{
-		Stage(1, 3, Seen(Flag.PigCommentOpenGate));
+		Stage(1, 3, Seen(Flag.GetBottle));
 		Tap("Scenes/01_03/GateTouch");
 		Tap("Scenes/01_03/Hint");
 		Host.Step(40);
@@ -389,6 +393,15 @@ public class PlaceTests : StageTest
 		Tap("Scenes/03_04/TouchHole4");
 		Until(() => IsSet(Flag.PutOutBOX));
 		Assert.NotNull(Find("Scenes/03_04/Chest"));
+	}
+
+	[Fact]
+	public void TheLastOfTheFiveHolesUsesTheShovelUp()
+	{
+		Stage(3, 4, Seen(Flag.OpenHole03_02, Flag.OpenHole01_04, Flag.OpenHole03_04_02, Flag.OpenHole03_04_04), Item.Schop);
+		Use(Item.Schop, "Scenes/03_04/TouchHole3");
+		Until(() => IsSet(Flag.DisposalSchop));
+		Assert.Empty(Data.HavingItemList);
 	}
 
 	[Fact]

@@ -12,7 +12,7 @@ public class StagePlayTests : StageTest
 	[Fact]
 	public void AStageShowsOnlyTheSavedPlaceAndReplaysTheSavedFlags()
 	{
-		Stage(1, 3, Seen(Flag.EggGet));
+		Stage(1, 3, Seen(Flag.Awake));
 		Assert.NotNull(Find("Scenes/01_03"));
 		Assert.Null(Find("Scenes/01_01"));
 		Assert.Null(Find("Scenes/01_02"));

@@ -15,7 +15,7 @@ public static class Stages
 		"01_01/Cat*", "01_01/Cat/Sleep", "-01_01/Cat/Sleeping", "-01_01/Cat/Balloon", "-01_01/Cat/Talk", "01_01/Cat/CatShadow",
 		"01_01/House/Container", "01_01/House/DoorTouch*", "-01_01/House/DoorTouch/Door", "01_01/HouseTouch*", "01_01/TankTouch*",
 		"01_01/Signboard*", "-01_01/HowTo", "01_01/HowTo/HowToClose*", "01_01/HowTo/Scroll", "-01_01/Panel", "01_01/Panel/Close*",
-		"01_02/SmallBasket*", "01_02/BigBasket*", "01_02/BigBasketShadow", "01_02/Cheese*", "01_02/Egg*", "01_02/Chicken*",
+		"01_02/SmallBasket*", "01_02/BigBasket*", "01_02/BigBasketShadow", "01_02/Cheese*", "-01_02/Egg*", "01_02/Chicken*",
 		"-01_02/Chicken/Balloon", "01_02/Chicken/Talk", "01_02/ChickenShadow", "01_02/Dog*", "01_02/Dog/Sleep", "-01_02/Dog/Sleeping",
 		"-01_02/Dog/Balloon", "01_02/Dog/Talk", "01_02/Dog/ShadowDog", "01_02/Bowl*", "-01_02/Milk", "01_02/TouchBirth*",
 		"-01_02/Birth/Wool", "-01_02/Birth/Shadow", "01_02/Birth/Mark", "-01_02/Birth/Chicken", "-01_02/Birth/Chicken/Balloon",
@@ -91,7 +91,12 @@ public static class Stages
 			places[i].GetField("camera").SetValue(place, camera);
 		}
 		foreach (string entry in new[] { Stage1, Stage2, Stage3, Stage4 }[stage - 1]) Place(entry);
-		if (stage == 1) Levels.Made["Scenes/01_02/Dog"].AddComponent<Animator>();
+		if (stage == 1)
+		{
+			Levels.Made["Scenes/01_02/Dog"].AddComponent<Animator>();
+			// The small basket stands on its floor, below the 4.1 that the cheese needs, clear of the rest.
+			Levels.Made["Scenes/01_02/SmallBasket"].transform.position = new Vector3(1.2f, 2.77f, 0f);
+		}
 		Panels(stage);
 	}
 

@@ -7,7 +7,8 @@ using UnityEngine;
 
 public class AdstirPlugin : MonoBehaviour
 {
-	static readonly Queue<Action> answers = new Queue<Action>();
+	// Each answer with the game time of the frame it was queued in.
+	static readonly Queue<KeyValuePair<float, Action>> answers = new Queue<KeyValuePair<float, Action>>();
 
 	/// <summary>Queues a callback for the next frame, read when it is delivered.</summary>
 	internal static void Answer(Func<Action<int>> callback, int spot)
@@ -18,12 +19,13 @@ public class AdstirPlugin : MonoBehaviour
 			plugin.AddComponent<AdstirPlugin>();
 			DontDestroyOnLoad(plugin);
 		}
-		answers.Enqueue(() => { Action<int> answer = callback(); if (answer != null) answer(spot); });
+		answers.Enqueue(new KeyValuePair<float, Action>(Time.time, () => { Action<int> answer = callback(); if (answer != null) answer(spot); }));
 	}
 
 	void Update()
 	{
-		for (int count = answers.Count; count > 0; count--) answers.Dequeue()();
+		// Only what was queued before this frame began; what this frame queues waits for the next.
+		while (answers.Count > 0 && answers.Peek().Key < Time.time) answers.Dequeue().Value();
 	}
 
 	void OnDisable() { answers.Clear(); }
