@@ -120,6 +120,13 @@ public class ColorPazzle : MonoBehaviour
 				}
 			}
 			dragObj.GetComponent<SpriteRenderer> ().sortingOrder = 105;
+			// Clears the dragged piece from any slot it held before, so one colour never fills
+			// two slots and a piece dropped off the slots leaves its slot empty.
+			for(int i=0;i<3; i++){
+				if(plugInColor[i]==no){
+					plugInColor[i]=-1; 
+				}
+			}
 			if(dragObj.GetComponent<ColorObject>().collisionNo>0){
 				int decisionNo=dragObj.GetComponent<ColorObject>().collisionNo-1;
                 if (plugInColor[decisionNo] > -1)
@@ -129,13 +136,6 @@ public class ColorPazzle : MonoBehaviour
 					colors[plugInColor[decisionNo]].transform.localPosition = colorObjFirstPosition[plugInColor[decisionNo]];
 				}
                 
-				// Clears the dragged piece from any slot it held before, so one colour never fills
-				// two slots.
-				for(int i=0;i<3; i++){
-					if(plugInColor[i]==no){
-						plugInColor[i]=-1; 
-					}
-				}
 				dragObj.transform.localPosition = colorObjSetPosition[decisionNo];
 				plugInColor[decisionNo]=no;
                 SingletonMonoBehaviour<SoundManager>.Instance.callSound(SoundManager.Sound.Arrow);

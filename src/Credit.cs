@@ -23,6 +23,7 @@ public class Credit : MonoBehaviour {
 		Application.targetFrameRate = 30;
 	}
 
+	BannerView bannerView;
 	void Start() {
 		// Exclusion of language.
 		if (DataManager.Language != 0) {
@@ -30,9 +31,13 @@ public class Credit : MonoBehaviour {
 		}
 
 		string adUnitId = "YOUR_AD_UNIT_ID";
-		BannerView bannerView = new BannerView(adUnitId, AdsSize.Banner, AdPosition.Bottom);
+		bannerView = new BannerView(adUnitId, AdsSize.Banner, AdPosition.Bottom);
 		AdRequest request = new AdRequest.Builder().Build();
 		bannerView.LoadAd(request);
+	}
+
+	void OnDestroy() {
+		if (bannerView != null) bannerView.Destroy();
 	}
 
 	// Update is called once per frame
@@ -58,6 +63,7 @@ public class Credit : MonoBehaviour {
 					else {
 						animalAction = 10;
 						animalActionFrame = 0;
+						animal.transform.rotation = Quaternion.Euler(new Vector3(0f, 0f, 0f));
 						animal.GetComponent<SpriteRenderer>().sprite = GetSprite("Opening/pigTurn", "pigTurn8");
 					}
 					// Returning here keeps a tap on the pig from also leaving the scene.

@@ -796,7 +796,7 @@ public class DataManager : SingletonMonoBehaviour<DataManager> {
 		}
 
 		// アイテムリスト
-		for(int i=0; i< 10; i++) {
+		for(int i=0; PlayerPrefs.HasKey(kPref_HavingItems+i); i++) {
 			if(PlayerPrefs.HasKey(kPref_HavingItems+i)) {
 				// The stored int is cast straight back to Item, so the saved numbers stay valid
 				// only while the Item enum keeps its order; inserting or reordering members

@@ -35,14 +35,20 @@ public class Ending : MonoBehaviour {
 		Application.targetFrameRate = 30;
 	}
 
+	BannerView bannerView;
 	void Start () 
 	{
 		jumpFrame = 0;
 
 		string adUnitId = "YOUR_AD_UNIT_ID";
-		BannerView bannerView = new BannerView(adUnitId, AdsSize.Banner, AdPosition.Bottom);
+		bannerView = new BannerView(adUnitId, AdsSize.Banner, AdPosition.Bottom);
 		AdRequest request = new AdRequest.Builder().Build();
 		bannerView.LoadAd(request);
+	}
+
+	void OnDestroy()
+	{
+		if (bannerView != null) bannerView.Destroy();
 	}
 	
 	// Update is called once per frame

@@ -11,13 +11,19 @@ public class Ending2 : MonoBehaviour {
 
 	private	bool		TouchAnable = true;
 
+	BannerView bannerView;
 	// Use this for initialization
 	void Start () 
 	{
 		string adUnitId = "YOUR_AD_UNIT_ID";
-		BannerView bannerView = new BannerView(adUnitId, AdsSize.Banner, AdPosition.Bottom);
+		bannerView = new BannerView(adUnitId, AdsSize.Banner, AdPosition.Bottom);
 		AdRequest request = new AdRequest.Builder().Build();
 		bannerView.LoadAd(request);
+	}
+
+	void OnDestroy()
+	{
+		if (bannerView != null) bannerView.Destroy();
 	}
 
 	void Awake () {

@@ -25,11 +25,11 @@ public static class GameObjectExtension
 	/// </summary>
 	public static System.Collections.Generic.List<T> GetComponentsInParentAndChildren<T>(this GameObject gameObject) where T : Component
 	{
-		// The object's own components appear three times in the result, once from each call, so
-		// callers get duplicates.
+		// The children's and parents' calls also return the object's own components, so those are
+		// left out of them and each component is listed once.
 		System.Collections.Generic.List<T> list = new System.Collections.Generic.List<T>(gameObject.GetComponents<T> ());
-		list.AddRange (new System.Collections.Generic.List<T> (gameObject.GetComponentsInChildren<T> ()));
-		list.AddRange (new System.Collections.Generic.List<T> (gameObject.GetComponentsInParent<T> ()));
+		list.AddRange (new System.Collections.Generic.List<T> (gameObject.GetComponentsInChildren<T> ()).FindAll (c => c.gameObject != gameObject));
+		list.AddRange (new System.Collections.Generic.List<T> (gameObject.GetComponentsInParent<T> ()).FindAll (c => c.gameObject != gameObject));
 		return list;
 	}
 }

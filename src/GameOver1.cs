@@ -15,12 +15,18 @@ public class GameOver1 : MonoBehaviour {
 	void Awake () {
 		Application.targetFrameRate = 30;
 	}
+	BannerView bannerView;
 	void Start () 
 	{
 		string adUnitId = "YOUR_AD_UNIT_ID";
-		BannerView bannerView = new BannerView(adUnitId, AdsSize.Banner, AdPosition.Bottom);
+		bannerView = new BannerView(adUnitId, AdsSize.Banner, AdPosition.Bottom);
 		AdRequest request = new AdRequest.Builder().Build();
 		bannerView.LoadAd(request);
+	}
+
+	void OnDestroy()
+	{
+		if (bannerView != null) bannerView.Destroy();
 	}
 
 	// Update is called once per frame

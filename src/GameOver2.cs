@@ -19,11 +19,12 @@ public class GameOver2 : MonoBehaviour
 		// intervals and the scene change after about 6.7 s.
 		Application.targetFrameRate = 30;
 	}
+	GoogleMobileAds.Api.BannerView bannerView;
 	void Start ()
 	{
 		 string unitId = "YOUR_AD_UNIT_ID";
 		 // create a banner
-		 GoogleMobileAds.Api.BannerView bannerView = new GoogleMobileAds.Api.BannerView (
+		 bannerView = new GoogleMobileAds.Api.BannerView (
 		   unitId,
 		   GoogleMobileAds.Api.AdsSize.Banner,
 		   GoogleMobileAds.Api.AdPosition.Bottom);
@@ -32,6 +33,11 @@ public class GameOver2 : MonoBehaviour
 		 // load the banner
 		 bannerView.LoadAd (request);
 		
+	}
+
+	void OnDestroy()
+	{
+		if (bannerView != null) bannerView.Destroy();
 	}
 	
 	// Update is called once per frame

@@ -17,11 +17,12 @@ public class GameOver3 : MonoBehaviour
 		Application.targetFrameRate = 30;
 	}
 	private bool TouchAnable=true;
+	GoogleMobileAds.Api.BannerView bannerView;
 	void Start ()
 	{
 		 string unitId = "YOUR_AD_UNIT_ID";
 		 // create a banner
-		 GoogleMobileAds.Api.BannerView bannerView = new GoogleMobileAds.Api.BannerView (
+		 bannerView = new GoogleMobileAds.Api.BannerView (
 		   unitId,
 		   GoogleMobileAds.Api.AdsSize.Banner,
 		   GoogleMobileAds.Api.AdPosition.Bottom);
@@ -30,6 +31,11 @@ public class GameOver3 : MonoBehaviour
 		 // load the banner
 		 bannerView.LoadAd (request);
 		
+	}
+
+	void OnDestroy()
+	{
+		if (bannerView != null) bannerView.Destroy();
 	}
 	
 	// Update is called once per frame

@@ -9,6 +9,7 @@ public class HowTo : MonoBehaviour
 	private Vector3 firstTapPoint;						//フリックのタッチ開始座標。何回でも使いまわす（ベクトルの親）
 	public Camera camera;
 	private bool moveDirection;
+	private Vector3 swipeStartPoint;
 	private const float kScrollPerFrame = 0.5f;
 
 	void Start(){
@@ -85,6 +86,7 @@ public class HowTo : MonoBehaviour
 		Vector3 mPos = Input.mousePosition;
 		Vector3 vec = camera.ScreenToWorldPoint (new Vector3 (mPos.x, mPos.y, 10f));
 		firstTapPoint = vec;
+		swipeStartPoint = vec;
 		touch = true;
 		Collider2D[] collider = Physics2D.OverlapPointAll ((Vector2)vec);
 		
@@ -97,10 +99,10 @@ public class HowTo : MonoBehaviour
 	{
 		Vector3 mPos = Input.mousePosition;
 		Vector3 vec = camera.ScreenToWorldPoint (new Vector3 (mPos.x, mPos.y, 10f));			
-		// Swipes under 0.2 world units keep the previous direction, so small jitter does not
-		// reverse the snap.
-		if (Mathf.Abs (vec.x - firstTapPoint.x) > 0.2f) {
-			moveDirection = vec.x - firstTapPoint.x > 0f;
+		// Swipes under 0.2 world units from the press keep the previous direction, so small jitter
+		// does not reverse the snap.
+		if (Mathf.Abs (vec.x - swipeStartPoint.x) > 0.2f) {
+			moveDirection = vec.x - swipeStartPoint.x > 0f;
 		}
 		// The zero vector marks that no press started, since LeftUp resets it.
 		if (firstTapPoint != default(Vector3)) {

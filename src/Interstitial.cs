@@ -70,7 +70,7 @@ public class Interstitial : MonoBehaviour {
 		}
 
 		if (isLoaded) {
-			// The music is stopped before the ad opens and restarted only in IsOnClose.
+			// The music is stopped before the ad opens and restarted in IsOnClose or IsOnCancel.
 			operateBGM (false);
 			AdstirInterstitial.Show(isSpot);
 			if(OnChange!=null) OnChange(true);
@@ -106,8 +106,11 @@ public class Interstitial : MonoBehaviour {
 	public void IsOnCancel(int spot)
 	{
 		Debug.Log("Interstitial Canceled.");
-		// A cancel drops the loaded state and asks for a new load straight away.
+		// A cancel ends the ad as a close does, and asks for a new load straight away.
 		isLoaded = false;
+
+		operateBGM (true);
+		if(OnChange!=null) OnChange(false);
 
 		IntersticialLoad();
 	}

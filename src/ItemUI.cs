@@ -103,6 +103,15 @@ public class ItemUI : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
+		// Runs once on the first Update after OnApplicationPause set the flag, before anything
+		// that can return early.
+		if ( paused ){
+			Debug.Log( "AndroidResume." ) ;
+			paused = false ;
+			if ( initialized ) {
+				AdstirVideoReward.AndroidResume();
+			}
+		}
 		if ( !DataManager.AllTouchEnable ) {
 			return ;
 		}
@@ -134,15 +143,6 @@ public class ItemUI : MonoBehaviour {
 		}
 		if ( Input.GetMouseButtonUp ( 0 ) ) {
 			LeftUp() ;
-		}
-
-		// Runs once on the first Update after OnApplicationPause set the flag.
-		if ( paused ){
-			Debug.Log( "AndroidResume." ) ;
-			paused = false ;
-			if ( initialized ) {
-				AdstirVideoReward.AndroidResume();
-			}
 		}
 	}
 

@@ -51,6 +51,7 @@ public class Opening : MonoBehaviour
 	void Awake(){
 		Application.targetFrameRate = 30;
 	}
+	GoogleMobileAds.Api.BannerView bannerView;
 	void Start ()
 	{
 		// Hides the text at once so the first line can fade in from zero.
@@ -59,7 +60,7 @@ public class Opening : MonoBehaviour
 		
 		 string unitId = "YOUR_AD_UNIT_ID";
 		 // create a banner
-		 GoogleMobileAds.Api.BannerView bannerView = new GoogleMobileAds.Api.BannerView (
+		 bannerView = new GoogleMobileAds.Api.BannerView (
 		   unitId,
 		   GoogleMobileAds.Api.AdsSize.Banner,
 		   GoogleMobileAds.Api.AdPosition.Bottom);
@@ -71,6 +72,11 @@ public class Opening : MonoBehaviour
 		 // Pauses the whole opening while an interstitial is showing; the handler is removed in
 		 // OnDisable so a destroyed scene gets no callbacks.
 		 Interstitial.OnChange += OnChange;
+	}
+
+	void OnDestroy()
+	{
+		if (bannerView != null) bannerView.Destroy();
 	}
 	void OnDisable(){
 		Interstitial.OnChange -= OnChange;

@@ -365,7 +365,7 @@ public class P01_02 : MonoBehaviour {
 				birthFrame = 1;
 				SingletonMonoBehaviour<SoundManager>.Instance.callSound(SoundManager.Sound.Birth);
 			}
-			if (thanksFrame < 31) {
+			if (0 < thanksFrame && thanksFrame < 31) {
 				shadowObj.transform.localPosition = new Vector3(chickenObj.transform.localPosition.x, shadowObj.transform.localPosition.y - 0.5f / 15.0f, shadowObj.transform.localPosition.z);
 			}
 

@@ -122,6 +122,7 @@ public class P01_05 : MonoBehaviour {
 				&& sy - Fluctuations < localPos.y && localPos.y < sy + Fluctuations
 				&& sx - Fluctuations < localPos.x && localPos.x < ex + Fluctuations) {
 				// 他のオブジェクトにぶつかっていないか
+				// Every piece is checked, so the move stops at the nearest one in the way.
 				for (int j = 0; j < sliderObj.Length; j++) {
 					if (sliderObj[j] == dragObj) {
 						continue;
@@ -143,7 +144,7 @@ public class P01_05 : MonoBehaviour {
 								return false;
 							}
 							dragObj.transform.localPosition = new Vector3(newLocalPos.x, sy, 0);
-							return true;
+							continue;
 						} else if ( localPos.x < newLocalPos.x && localPos.x - ObjectDiameter < collisionPos.x && collisionPos.x < newLocalPos.x + ObjectDiameter) {
 							newLocalPos.x = collisionPos.x - ObjectDiameter;
 							if (sx > newLocalPos.x || newLocalPos.x > ex) {
@@ -154,7 +155,7 @@ public class P01_05 : MonoBehaviour {
 								return false;
 							}
 							dragObj.transform.localPosition = new Vector3(newLocalPos.x, sy, 0);
-							return true;
+							continue;
 						}
 					}
 				}
@@ -174,6 +175,7 @@ public class P01_05 : MonoBehaviour {
 				&& sx - Fluctuations < localPos.x && localPos.x < sx + Fluctuations
 				&& sy - Fluctuations < localPos.y && localPos.y < ey + Fluctuations) {
 				// 他のオブジェクトにぶつかっていないか
+				// Every piece is checked, so the move stops at the nearest one in the way.
 				for (int j = 0; j < sliderObj.Length; j++) {
 					if (sliderObj[j] == dragObj) {
 						continue;
@@ -193,7 +195,7 @@ public class P01_05 : MonoBehaviour {
 								return false;
 							}
 							dragObj.transform.localPosition = new Vector3(sx, newLocalPos.y, 0);
-							return true;
+							continue;
 						} else if ( localPos.y < newLocalPos.y && localPos.y - ObjectDiameter < collisionPos.y && collisionPos.y < newLocalPos.y + ObjectDiameter) {
 							newLocalPos.y = collisionPos.y - ObjectDiameter;
 							if (sy > newLocalPos.y || newLocalPos.y > ey) {
@@ -204,7 +206,7 @@ public class P01_05 : MonoBehaviour {
 								return false;
 							}
 							dragObj.transform.localPosition = new Vector3(sx, newLocalPos.y, 0);
-							return true;
+							continue;
 						}
 					}
 				}

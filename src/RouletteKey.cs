@@ -71,7 +71,7 @@ public class RouletteKey : MonoBehaviour
 		if (rollAnimation)
 		{
 			rollAnimationFrame++;
-			if (kRollAnimationFrames > rollAnimationFrame)
+			if (kRollAnimationFrames >= rollAnimationFrame)
 			{
 				roulette[rollLane].transform.localPosition = new Vector3(roulette[rollLane].transform.localPosition.x,
 					roulette[rollLane].transform.localPosition.y + kRollAnimationMovePerFrame * (rollDirection == 1 ? 1 : -1), 0);

@@ -41,6 +41,7 @@ public class Stage01 : ItemBehaviour {
 
 	}
 
+	GoogleMobileAds.Api.BannerView bannerView;
 	//
 	// ゲーム開始
 	//
@@ -59,10 +60,14 @@ public class Stage01 : ItemBehaviour {
 
 		//広告初期化
 		string adUnitId = "YOUR_AD_UNIT_ID";
-		GoogleMobileAds.Api.BannerView bannerView = new GoogleMobileAds.Api.BannerView(adUnitId, GoogleMobileAds.Api.AdsSize.Banner, GoogleMobileAds.Api.AdPosition.Bottom);
+		bannerView = new GoogleMobileAds.Api.BannerView(adUnitId, GoogleMobileAds.Api.AdsSize.Banner, GoogleMobileAds.Api.AdPosition.Bottom);
 		GoogleMobileAds.Api.AdRequest request = new GoogleMobileAds.Api.AdRequest.Builder().Build();
 		bannerView.LoadAd(request);
 
+	}
+
+	void OnDestroy() {
+		if (bannerView != null) bannerView.Destroy();
 	}
 	//
 	// 毎フレーム処理

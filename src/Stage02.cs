@@ -31,6 +31,7 @@ public class Stage02 : ItemBehaviour
 		ItemBehaviour.TouchEnable = true;
 	}
 
+	GoogleMobileAds.Api.BannerView bannerView;
 	void Start()
 	{
 		base.Start();
@@ -45,10 +46,15 @@ public class Stage02 : ItemBehaviour
 		itemUI.reloadItemList();
 
 		string unitId = "/YOUR_NETWORK_CODE/YOUR_AD_UNIT_ID";
-		var bannerView = new GoogleMobileAds.Api.BannerView(unitId, GoogleMobileAds.Api.AdsSize.Banner,
+		bannerView = new GoogleMobileAds.Api.BannerView(unitId, GoogleMobileAds.Api.AdsSize.Banner,
 			GoogleMobileAds.Api.AdPosition.Bottom);
 		var request = new GoogleMobileAds.Api.AdRequest.Builder().Build();
 		bannerView.LoadAd(request);
+	}
+
+	void OnDestroy()
+	{
+		if (bannerView != null) bannerView.Destroy();
 	}
 
 	void Update()

@@ -28,6 +28,7 @@ public class Stage03 : ItemBehaviour
 		TouchEnable = true;
 	}
 
+	GoogleMobileAds.Api.BannerView banner;
 	void Start ()
 	{
 		base.Start ();
@@ -44,12 +45,17 @@ public class Stage03 : ItemBehaviour
 		string adSpotId = "YOUR_AD_UNIT_ID";
 
         // バナーのサイズを決めて作成
-		GoogleMobileAds.Api.BannerView banner = new GoogleMobileAds.Api.BannerView(adSpotId, GoogleMobileAds.Api.AdsSize.Banner, GoogleMobileAds.Api.AdPosition.Bottom);
+		banner = new GoogleMobileAds.Api.BannerView(adSpotId, GoogleMobileAds.Api.AdsSize.Banner, GoogleMobileAds.Api.AdPosition.Bottom);
         // リクエストを作成
         GoogleMobileAds.Api.AdRequest request = new GoogleMobileAds.Api.AdRequest.Builder().Build();
  
         // 用意したリクエストをパラメータを指定してロード
         banner.LoadAd(request);
+	}
+
+	void OnDestroy()
+	{
+		if (banner != null) banner.Destroy();
 	}
 	
 	// Update is called once per frame

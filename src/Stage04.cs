@@ -30,6 +30,7 @@ public class Stage04 : ItemBehaviour
 		TouchEnable = true;
 	}
 
+	BannerView bannerView;
 	void Start()
 	{
 		base.Start();
@@ -45,11 +46,16 @@ public class Stage04 : ItemBehaviour
 
 		string adUnitId = "YOUR_AD_UNIT_ID";
 		// Create a 320x50 banner at the bottom of the screen.
-		BannerView bannerView = new BannerView(adUnitId, AdsSize.Banner, AdPosition.Bottom);
+		bannerView = new BannerView(adUnitId, AdsSize.Banner, AdPosition.Bottom);
 		// Create an empty ad request.
 		AdRequest request = new AdRequest.Builder().Build();
 		// Load the banner with the request.
 		bannerView.LoadAd(request);
+	}
+
+	void OnDestroy()
+	{
+		if (bannerView != null) bannerView.Destroy();
 	}
 
 	void Update()

@@ -18,6 +18,7 @@ public class Title : MonoBehaviour
 		Application.targetFrameRate = 30;
 	}
 
+	BannerView bannerView;
 	void Start()
 	{
 		if (Application.systemLanguage == SystemLanguage.Japanese)
@@ -48,17 +49,24 @@ public class Title : MonoBehaviour
 		}
 		DataManager.isDispImobile = true;
 
-		// Handlers are added on every Start, so returning to the title adds them again.
+		// Handlers are added on every Start and removed in OnDestroy, so each title listens once.
 		FirebaseMessaging.TokenReceived += OnTokenReceived;
 		FirebaseMessaging.MessageReceived += OnMessageReceived;
 
 		string adUnitId = "YOUR_AD_UNIT_ID";
 		// Create a 320x50 banner at the bottom of the screen.
-		BannerView bannerView = new BannerView(adUnitId, new AdsSize(320, 50), AdPosition.Bottom);
+		bannerView = new BannerView(adUnitId, new AdsSize(320, 50), AdPosition.Bottom);
 		// Create an empty ad request.
 		AdRequest request = new AdRequest.Builder().Build();
 		// Load the banner with the request.
 		bannerView.LoadAd(request);
+	}
+
+	void OnDestroy()
+	{
+		FirebaseMessaging.TokenReceived -= OnTokenReceived;
+		FirebaseMessaging.MessageReceived -= OnMessageReceived;
+		if (bannerView != null) bannerView.Destroy();
 	}
 
 	public void OnTokenReceived(object sender, TokenReceivedEventArgs token)

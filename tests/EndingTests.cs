@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -44,6 +45,7 @@ public class EndingTests : GameTest
 		Host.Step(100);
 		Levels.Tap(MainCamera, 0f, 0f);
 		Assert.True(RunUntil("Title", 100));
+		Assert.Equal(2, Log.Count(l => l == "Banner destroyed"));
 	}
 
 	static void GameOver(string level, System.Action<GameObject> add)
@@ -71,6 +73,7 @@ public class EndingTests : GameTest
 		Host.Step(50);
 		Levels.Tap(MainCamera, 0f, 0f);
 		Assert.True(RunUntil("Title", 100));
+		Assert.Equal(3, Log.Count(l => l == "Banner destroyed"));
 	}
 
 	[Fact]
@@ -97,5 +100,6 @@ public class EndingTests : GameTest
 		Assert.True(animal.transform.localPosition.x < stopped);
 		Levels.Tap(MainCamera, 0f, 4f);
 		Assert.True(RunUntil("Title", 40));
+		Assert.Single(Log, l => l == "Banner destroyed");
 	}
 }

@@ -60,6 +60,14 @@ public class EngineJoinTests : GameTest
 		Assert.Null(second.GetComponent<DataManager>());
 	}
 
+	[Fact]
+	public void GetComponentsInParentAndChildrenListsEachComponentOnce()
+	{
+		Level("Stage", () => { Levels.Make("A/B/C"); });
+		foreach (GameObject go in new[] { Find("A"), Find("A/B"), Find("A/B/C") }) go.AddComponent<AudioSource>();
+		Assert.Equal(3, Find("A/B").GetComponentsInParentAndChildren<AudioSource>().Count);
+	}
+
 	static void InitAndSet(DataManager.ProgressFlag flag)
 	{
 		DataManager.InitData();

@@ -129,10 +129,11 @@ public class FlowTests : GameTest
 		Assert.Contains("Banner created: YOUR_AD_UNIT_ID 320x50 Bottom", Log);
 		Assert.Contains("Banner load requested", Log);
 		Assert.Single(Log, l => l.StartsWith("IMobile show"));
+		Assert.Single(Log, l => l == "Banner destroyed");
 		foreach (string name in new[] { "TokenReceived", "MessageReceived" })
 		{
 			System.Delegate handlers = (System.Delegate)typeof(FirebaseMessaging).GetField(name, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-			Assert.Contains(handlers.GetInvocationList(), d => d.Target is Title);
+			Assert.Single(handlers.GetInvocationList(), d => d.Target is Title);
 		}
 	}
 
@@ -159,6 +160,7 @@ public class FlowTests : GameTest
 		Assert.Equal("ところが、ある日", Shown);
 		Assert.Equal(new[] { "ひ" }, Readings);
 		Assert.True(RunUntil("Stage01", 2000));
+		Assert.Single(Log, l => l == "Banner destroyed");
 		Host.Step(100);
 		Assert.Single(Loaded, "Stage01");
 	}

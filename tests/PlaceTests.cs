@@ -44,6 +44,7 @@ public class PlaceTests : StageTest
 		Tap("Scenes/01_01/House/DoorTouch");
 		Assert.True(RunUntil("Stage02", 60));
 		Assert.Equal(1, Data.movePlace);
+		Assert.Contains("Banner destroyed", Log);
 	}
 
 	[Fact]

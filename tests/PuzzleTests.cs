@@ -43,6 +43,17 @@ public class PuzzleTests : StageTest
 		Assert.False(IsSet(Flag.OpenDialLock));
 	}
 
+	[Fact]
+	public void ASliderPieceStopsAtTheNearestPieceInItsWay()
+	{
+		Stage(1, 1, Seen());
+		Tap("Scenes/01_01/House/DoorTouch");
+		Find("Scenes/01_01/Panel/Piece0").transform.localPosition = new Vector3(0.25f, 0.9f, 0f);
+		Find("Scenes/01_01/Panel/Piece1").transform.localPosition = new Vector3(0.25f, 0.1f, 0f);
+		Drag(0.2f, -1f, 0.2f, 1.1f, 1);
+		Assert.Equal(-0.4f, Find("Scenes/01_01/Panel/Piece2").transform.localPosition.y, 3);
+	}
+
 	void OpenShedPanel(string tap, string panel)
 	{
 		Stage(2, 1, Seen());
@@ -94,6 +105,17 @@ public class PuzzleTests : StageTest
 		Assert.Equal(new Vector3(1.88f, 5.56f, 0f), Find("Scenes/02_01/ColorKeyPanel/color3").transform.localPosition);
 		Tap("Scenes/02_01/ColorKeyPanel/Close");
 		Assert.False(Shown("Scenes/02_01/ColorKeyPanel"));
+	}
+
+	[Fact]
+	public void APieceDraggedOffItsSlotLeavesTheSlotEmpty()
+	{
+		OpenShedPanel("Colorkey", "ColorKeyPanel");
+		PlugIn(1, 3);
+		Drag(1.59f, 1.6f, 1.59f, 4f);
+		PlugIn(2, 1);
+		PlugIn(4, 2);
+		Assert.False(IsSet(Flag.OpenColorLock));
 	}
 
 	/// <summary>Rubs the eraser row by row over the part of the board between the heights.</summary>

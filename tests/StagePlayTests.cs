@@ -248,7 +248,7 @@ public class StagePlayTests : StageTest
 	public void PausingInAStageSavesItAllAndLoadingBringsItBack()
 	{
 		Flag[] flags = Seen(Flag.GetRope, Flag.SetDog);
-		Item[] items = { Item.Wool, Item.Rope, Item.Wool };
+		Item[] items = { Item.Wool, Item.Rope, Item.Wool, Item.Egg, Item.Fork, Item.Schop, Item.Hood, Item.Reins, Item.Saddle, Item.Goggles, Item.Helmet };
 		Stage(3, 2, flags, items);
 		Host.Pause(true);
 		Assert.Equal(3, PlayerPrefs.GetInt(DataManager.kPref_Scene));
@@ -270,7 +270,7 @@ public class StagePlayTests : StageTest
 	}
 
 	[Fact]
-	public void ResumingShowsTheInterstitialWithTheMusicStoppedUntilItCloses()
+	public void ResumingShowsTheInterstitialWithTheMusicStoppedUntilItClosesOrIsCancelled()
 	{
 		Stage(3, 1, Seen());
 		AudioSource music = Find("Stage03").GetComponent<AudioSource>();
@@ -281,6 +281,10 @@ public class StagePlayTests : StageTest
 		Assert.Equal(new[] { "True False" }, seen);
 		Host.Step();
 		Assert.Equal(new[] { "True False", "False True" }, seen);
+		Host.Step();
+		Host.Pause(false);
+		AdstirInterstitial.OnCancel(4);
+		Assert.Equal(new[] { "True False", "False True", "True False", "False True" }, seen);
 	}
 
 	[Fact]
@@ -330,6 +334,9 @@ public class StagePlayTests : StageTest
 		Drag(-1f, 0f, 1f, 0f);
 		Host.Step(10);
 		Assert.Equal(-5.65f, Scroll);
+		Drag(1f, 0.5f, -1f, 0.5f, 20);
+		Host.Step(10);
+		Assert.Equal(-11.3f, Scroll);
 		Tap("Scenes/01_01/HowTo/HowToClose");
 		Assert.Null(Find("Scenes/01_01/HowTo"));
 		Assert.Null(Find("Canvas/Signboard"));

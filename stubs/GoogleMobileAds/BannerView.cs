@@ -31,6 +31,7 @@ namespace GoogleMobileAds.Api
 		}
 
 		public void LoadAd(AdRequest request) { client.LoadAd(request); }
+		public void Destroy() { client.DestroyBannerView(); }
 	}
 }
 

@@ -217,6 +217,7 @@ namespace UnityEngine
 		{
 			MonoBehaviour m = c as MonoBehaviour;
 			if (m != null && m.enableSent) { m.enableSent = false; Send(m, "OnDisable"); }
+			if (m != null && m.awoken) Send(m, "OnDestroy");
 			c.destroyed = true;
 			c.go.components.Remove(c);
 			if (m != null) behaviours.Remove(m);
