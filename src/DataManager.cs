@@ -797,12 +797,10 @@ public class DataManager : SingletonMonoBehaviour<DataManager> {
 
 		// アイテムリスト
 		for(int i=0; PlayerPrefs.HasKey(kPref_HavingItems+i); i++) {
-			if(PlayerPrefs.HasKey(kPref_HavingItems+i)) {
-				// The stored int is cast straight back to Item, so the saved numbers stay valid
-				// only while the Item enum keeps its order; inserting or reordering members
-				// changes what old saves load as.
-				SingletonMonoBehaviour<DataManager>.Instance.HavingItemList.Add((Item)PlayerPrefs.GetInt(kPref_HavingItems+i));
-			}				
+			// The stored int is cast straight back to Item, so the saved numbers stay valid
+			// only while the Item enum keeps its order; inserting or reordering members
+			// changes what old saves load as.
+			SingletonMonoBehaviour<DataManager>.Instance.HavingItemList.Add((Item)PlayerPrefs.GetInt(kPref_HavingItems+i));
 		}
 	}
 
