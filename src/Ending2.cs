@@ -16,7 +16,7 @@ public class Ending2 : MonoBehaviour {
 	void Start () 
 	{
 		string adUnitId = "YOUR_AD_UNIT_ID";
-		bannerView = new BannerView(adUnitId, AdsSize.Banner, AdPosition.Bottom);
+		bannerView = new BannerView(adUnitId, AdSize.Banner, AdPosition.Bottom);
 		AdRequest request = new AdRequest.Builder().Build();
 		bannerView.LoadAd(request);
 	}

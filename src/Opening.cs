@@ -62,7 +62,7 @@ public class Opening : MonoBehaviour
 		 // create a banner
 		 bannerView = new GoogleMobileAds.Api.BannerView (
 		   unitId,
-		   GoogleMobileAds.Api.AdsSize.Banner,
+		   GoogleMobileAds.Api.AdSize.Banner,
 		   GoogleMobileAds.Api.AdPosition.Bottom);
 		 // create AdRequest object
 		 GoogleMobileAds.Api.AdRequest request = new GoogleMobileAds.Api.AdRequest.Builder ().Build ();

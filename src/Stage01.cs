@@ -60,7 +60,7 @@ public class Stage01 : ItemBehaviour {
 
 		//広告初期化
 		string adUnitId = "YOUR_AD_UNIT_ID";
-		bannerView = new GoogleMobileAds.Api.BannerView(adUnitId, GoogleMobileAds.Api.AdsSize.Banner, GoogleMobileAds.Api.AdPosition.Bottom);
+		bannerView = new GoogleMobileAds.Api.BannerView(adUnitId, GoogleMobileAds.Api.AdSize.Banner, GoogleMobileAds.Api.AdPosition.Bottom);
 		GoogleMobileAds.Api.AdRequest request = new GoogleMobileAds.Api.AdRequest.Builder().Build();
 		bannerView.LoadAd(request);
 

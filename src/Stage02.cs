@@ -46,7 +46,7 @@ public class Stage02 : ItemBehaviour
 		itemUI.reloadItemList();
 
 		string unitId = "/YOUR_NETWORK_CODE/YOUR_AD_UNIT_ID";
-		bannerView = new GoogleMobileAds.Api.BannerView(unitId, GoogleMobileAds.Api.AdsSize.Banner,
+		bannerView = new GoogleMobileAds.Api.BannerView(unitId, GoogleMobileAds.Api.AdSize.Banner,
 			GoogleMobileAds.Api.AdPosition.Bottom);
 		var request = new GoogleMobileAds.Api.AdRequest.Builder().Build();
 		bannerView.LoadAd(request);

@@ -45,7 +45,7 @@ public class Stage03 : ItemBehaviour
 		string adSpotId = "YOUR_AD_UNIT_ID";
 
         // バナーのサイズを決めて作成
-		banner = new GoogleMobileAds.Api.BannerView(adSpotId, GoogleMobileAds.Api.AdsSize.Banner, GoogleMobileAds.Api.AdPosition.Bottom);
+		banner = new GoogleMobileAds.Api.BannerView(adSpotId, GoogleMobileAds.Api.AdSize.Banner, GoogleMobileAds.Api.AdPosition.Bottom);
         // リクエストを作成
         GoogleMobileAds.Api.AdRequest request = new GoogleMobileAds.Api.AdRequest.Builder().Build();
  

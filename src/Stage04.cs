@@ -46,7 +46,7 @@ public class Stage04 : ItemBehaviour
 
 		string adUnitId = "YOUR_AD_UNIT_ID";
 		// Create a 320x50 banner at the bottom of the screen.
-		bannerView = new BannerView(adUnitId, AdsSize.Banner, AdPosition.Bottom);
+		bannerView = new BannerView(adUnitId, AdSize.Banner, AdPosition.Bottom);
 		// Create an empty ad request.
 		AdRequest request = new AdRequest.Builder().Build();
 		// Load the banner with the request.

@@ -55,7 +55,7 @@ public class Title : MonoBehaviour
 
 		string adUnitId = "YOUR_AD_UNIT_ID";
 		// Create a 320x50 banner at the bottom of the screen.
-		bannerView = new BannerView(adUnitId, new AdsSize(320, 50), AdPosition.Bottom);
+		bannerView = new BannerView(adUnitId, new AdSize(320, 50), AdPosition.Bottom);
 		// Create an empty ad request.
 		AdRequest request = new AdRequest.Builder().Build();
 		// Load the banner with the request.

@@ -5,12 +5,12 @@ using UnityEngine;
 
 namespace GoogleMobileAds.Api
 {
-	public class AdsSize
+	public class AdSize
 	{
-		public static readonly AdsSize Banner = new AdsSize(320, 50);
+		public static readonly AdSize Banner = new AdSize(320, 50);
 		public int Width { get; private set; }
 		public int Height { get; private set; }
-		public AdsSize(int width, int height) { Width = width; Height = height; }
+		public AdSize(int width, int height) { Width = width; Height = height; }
 	}
 
 	public class AdRequest
@@ -25,7 +25,7 @@ namespace GoogleMobileAds.Api
 	{
 		readonly IGoogleMobileAdsBannerClient client = new LoggingBannerClient();
 
-		public BannerView(string adUnitId, AdsSize adSize, AdPosition position)
+		public BannerView(string adUnitId, AdSize adSize, AdPosition position)
 		{
 			client.CreateBannerView(adUnitId, adSize, position);
 		}
@@ -40,7 +40,7 @@ namespace GoogleMobileAds.Common
 	/// <summary>The platform side of a banner here: there is none, so it logs what it is asked.</summary>
 	internal class LoggingBannerClient : IGoogleMobileAdsBannerClient
 	{
-		public void CreateBannerView(string adUnitId, GoogleMobileAds.Api.AdsSize adSize, GoogleMobileAds.Api.AdPosition position)
+		public void CreateBannerView(string adUnitId, GoogleMobileAds.Api.AdSize adSize, GoogleMobileAds.Api.AdPosition position)
 		{
 			Debug.Log("Banner created: " + adUnitId + " " + adSize.Width + "x" + adSize.Height + " " + position);
 		}

@@ -36,7 +36,7 @@ namespace GoogleMobileAds.Common
     /// </summary>
     internal interface IGoogleMobileAdsBannerClient
     {
-        void CreateBannerView(string adUnitId, AdsSize adSize, AdPosition position);
+        void CreateBannerView(string adUnitId, AdSize adSize, AdPosition position);
 
         void LoadAd(AdRequest request);
 
