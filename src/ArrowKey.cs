@@ -110,9 +110,9 @@ public class ArrowKey : MonoBehaviour
 		firstTapPoint = new Vector3();
 		Debug.Log(" ( " + rotate[0] + ", " + rotate[1] + ", " + rotate[2] + " )");
 
-		// The answer is only checked once flag 31 is set; before that any arrow setting does
+		// The answer is only checked once BirthChick is set; before that any arrow setting does
 		// nothing.
-		bool flag = SingletonMonoBehaviour<DataManager>.Instance.progressFlags[31];
+		bool flag = SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.BirthChick];
 		if (flag == false)
 		{
 			return;

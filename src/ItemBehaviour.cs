@@ -94,7 +94,7 @@ public class ItemBehaviour : MonoBehaviour
 			// The counter counts frames, so the 90-frame limit is about 3 seconds at 30 fps.
 			pigCommentFrame++;
 			//3秒経過したら消す
-			if (pigCommentFrame > 90) {
+			if (pigCommentFrame > PigComment.kPigCommentDispFrame) {
 				GameObject.Find ("Canvas").transform.FindChild ("Text/PigComment").GetComponent<RubyText> ().setText (string.Empty);
 				pigCommentFrame = 0;
 				// Resetting the last ID lets the same comment be shown again later.

@@ -74,12 +74,12 @@ public class ItemUI : MonoBehaviour {
 		}
 		camera = GameObject.Find ("UI/Camera").gameObject.GetComponent<Camera> ();
 
-		// Flags 65 and 64 are the ones LeftClick sets when the helmet or goggles are equipped, so
-		// equipment reappears on scene load.
-		if ( SingletonMonoBehaviour<DataManager>.Instance.progressFlags[65] ) {
+		// EquipHelmet and EquipGoggles are the flags LeftClick sets when the helmet or goggles are
+		// equipped, so equipment reappears on scene load.
+		if ( SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.EquipHelmet] ) {
 			GameObject.Find ("UI/Pig/pig").transform.FindChild ("helmet").gameObject.SetActive ( true ) ;
 		}
-		if ( SingletonMonoBehaviour<DataManager>.Instance.progressFlags[64] ) {
+		if ( SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.EquipGoggles] ) {
 			GameObject.Find ("UI/Pig/pig").transform.FindChild ("goggles").gameObject.SetActive ( true ) ;
 		}
 
@@ -156,13 +156,13 @@ public class ItemUI : MonoBehaviour {
 		foreach ( Collider2D collider in hitColliders ){
 			if ( collider.name == "pig" ) {
 				if ( selectItem == DataManager.Item.Helmet ) {
-					SingletonMonoBehaviour<DataManager>.Instance.progressFlags[65] = true ;
+					SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.EquipHelmet] = true ;
 					GameObject.Find ("UI/Pig/pig").transform.FindChild ("helmet").gameObject.SetActive ( true ) ;
 					useItem ( DataManager.Item.Helmet ) ;
 					ItemBehaviour.dispPigComment ( PigComment.CommentID.EquipHelmet ) ;
 				}
 				else if ( selectItem == DataManager.Item.Goggles ) {
-					SingletonMonoBehaviour<DataManager>.Instance.progressFlags[64] = true ;
+					SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.EquipGoggles] = true ;
 					GameObject.Find ("UI/Pig/pig").transform.FindChild ("goggles").gameObject.SetActive ( true ) ;
 					useItem ( DataManager.Item.Goggles ) ;
 					ItemBehaviour.dispPigComment ( PigComment.CommentID.EquipGoggles ) ;
@@ -277,7 +277,7 @@ public class ItemUI : MonoBehaviour {
 				useItem ( DataManager.Item.Whip1 ) ;
 				getItem ( DataManager.Item.Whip2 ) ;
 			}
-			else if ( SingletonMonoBehaviour<DataManager>.Instance.progressFlags[51] &&
+			else if ( SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.GetReins] &&
 			         (( detailItem == DataManager.Item.Whip2 && selectItem == DataManager.Item.Rope )
 			    	||( selectItem == DataManager.Item.Whip2 && detailItem == DataManager.Item.Rope )) ) {
 				closeDetailView ( ) ;
@@ -508,8 +508,8 @@ public class ItemUI : MonoBehaviour {
 
 		get.transform.FindChild ( "ItemDetail" ).gameObject.GetComponent<SpriteRenderer>().sprite = itemDelegate.getSpr("Common/Item", DataManager.kItemFileName[(int)item]);
 
-		// Item values below 23 play the Item sound, all others the Friend sound.
-		if ( (int)item < 23 ) {
+		// Items before Cat play the Item sound, the animals the Friend sound.
+		if ( item < DataManager.Item.Cat ) {
 			SingletonMonoBehaviour<SoundManager>.Instance.callSound(SoundManager.Sound.Item);
 		}
 		else {

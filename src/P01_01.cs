@@ -326,10 +326,10 @@ public class P01_01 : MonoBehaviour
     // A drag of more than 50 pixels left or right changes the room once. Clearing the start point
     // stops it from firing again on every later frame of the same drag.
     if(firstTapPoint.x - tp.x > 50f) {
-      Stage01.ChangeScene(2, 1);
+      Stage01.ChangeScene(2, (int)ItemBehaviour.direction.left);
       firstTapPoint = default(Vector3);
     } else if(firstTapPoint.x - tp.x < -50f) {
-      Stage01.ChangeScene(4, 2);
+      Stage01.ChangeScene(4, (int)ItemBehaviour.direction.right);
       firstTapPoint = default(Vector3);
     }
   }

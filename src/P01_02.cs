@@ -586,10 +586,10 @@ public class P01_02 : MonoBehaviour {
 			}
 		} else if (firstTapPoint != default(Vector3)){
 			if (firstTapPoint.x - tapPoint.x > 50.0f) {
-				Stage01.ChangeScene(3, 1);
+				Stage01.ChangeScene(3, (int)ItemBehaviour.direction.left);
 				firstTapPoint = new Vector3();
 			} else if (firstTapPoint.x - tapPoint.x < -50.0f) {
-				Stage01.ChangeScene(1, 2);
+				Stage01.ChangeScene(1, (int)ItemBehaviour.direction.right);
 				firstTapPoint = new Vector3();
 			}
 		}

@@ -314,11 +314,11 @@ public class P01_03 : MonoBehaviour {
 		// A horizontal move of more than 50 screen pixels from the press point counts as a swipe.
 		if(firstTapPoint.x - position.x > 50){
 			//右
-			Stage01.ChangeScene(4, 1);
+			Stage01.ChangeScene(4, (int)ItemBehaviour.direction.left);
 			firstTapPoint = Vector3.zero;
 		}else if(firstTapPoint.x - position.x < -50){
 			//左
-			Stage01.ChangeScene(2, 2);
+			Stage01.ChangeScene(2, (int)ItemBehaviour.direction.right);
 			firstTapPoint = Vector3.zero;
 		}
 		

@@ -128,19 +128,19 @@ public class P01_04 : MonoBehaviour
 				{
 					digFrame = 0;
 					// digAnim is reset to 0, not 1, so a second dig would show dig1 as its first
-					// frame; this path only runs while flag 36 is false.
+					// frame; this path only runs while OpenHole01_04 is false.
 					digAnim = 0;
 					GameObject.Find("Scenes/01_04/Hole").transform.FindChild("Dig").gameObject.SetActive(false);
 
-					// Flags 32 to 36 must all be set before flag 66 is raised and the Schop is
-					// taken from the inventory; the dig here is one of those steps, so the last
-					// hole dug consumes the tool.
-					if (SingletonMonoBehaviour<DataManager>.Instance.progressFlags[32] 
-					    && SingletonMonoBehaviour<DataManager>.Instance.progressFlags[33]
-					    && SingletonMonoBehaviour<DataManager>.Instance.progressFlags[34]
-					    && SingletonMonoBehaviour<DataManager>.Instance.progressFlags[35]
-					    && SingletonMonoBehaviour<DataManager>.Instance.progressFlags[36]){
-						SingletonMonoBehaviour<DataManager>.Instance.progressFlags[66] = true;
+					// All five OpenHole flags must be set before DisposalSchop is raised and the
+					// Schop is taken from the inventory; the dig here is one of those steps, so the
+					// last hole dug consumes the tool.
+					if (SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.OpenHole03_02] 
+					    && SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.OpenHole03_04_02]
+					    && SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.OpenHole03_04_03]
+					    && SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.OpenHole03_04_04]
+					    && SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.OpenHole01_04]){
+						SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.DisposalSchop] = true;
 						ItemBehaviour.itemUI.useItem(DataManager.Item.Schop);
 					}
 				}
@@ -581,10 +581,10 @@ public class P01_04 : MonoBehaviour
 		if (hitObj != null) {
 			if(hitObj.gameObject.name == "Cow"){
 				GameObject.Find("Canvas/Text/AnimalTalk").GetComponent<RectTransform>().localPosition = new Vector3(17.6f,142.3f,0);
-				// Flag 0 gates whether the cow is awake; before it, a tap shows the sleeping
+				// Awake gates whether the cow is awake; before it, a tap shows the sleeping
 				// bubble and a comment instead.
-				if (SingletonMonoBehaviour<DataManager>.Instance.progressFlags[0]){
-					if (!SingletonMonoBehaviour<DataManager>.Instance.progressFlags[18])
+				if (SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.Awake]){
+					if (!SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.PresentStraw])
 					{
 						if (ItemBehaviour.itemUI.selectItem == DataManager.Item.WheelbarrowWithStraw){
 							SingletonMonoBehaviour<SoundManager>.Instance.callSound(SoundManager.Sound.Wheelbarrow);
@@ -612,7 +612,7 @@ public class P01_04 : MonoBehaviour
 						GameObject.Find("Scenes/01_04").transform.FindChild("Bottle").gameObject.SetActive(true);
 						SingletonMonoBehaviour<SoundManager>.Instance.callSound(SoundManager.Sound.Milk);
 					}
-					else if (SingletonMonoBehaviour<DataManager>.Instance.progressFlags[19]){
+					else if (SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.GetMilk]){
 						cowTalkFrame = 1;
 						cowTalk = 0;
 						hitObj.transform.FindChild("Balloon").gameObject.SetActive(true);
@@ -650,26 +650,26 @@ public class P01_04 : MonoBehaviour
 			}
 			else if (hitObj.gameObject.name == "TouchHole")
 			{
-				// Flag 36 splits the hole: before it the Schop digs, after it the Rabbit can be
-				// sent in.
-				if (!SingletonMonoBehaviour<DataManager>.Instance.progressFlags[36] && ItemBehaviour.itemUI.selectItem == DataManager.Item.Schop)
+				// OpenHole01_04 splits the hole: before it the Schop digs, after it the Rabbit can
+				// be sent in.
+				if (!SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.OpenHole01_04] && ItemBehaviour.itemUI.selectItem == DataManager.Item.Schop)
 				{
 					SingletonMonoBehaviour<SoundManager>.Instance.callSound(SoundManager.Sound.Schop);
 					digFrame = 1;
 					GameObject.Find("Scenes/01_04/Hole").transform.FindChild("Dig").gameObject.SetActive(true);
 				}
-				else if (SingletonMonoBehaviour<DataManager>.Instance.progressFlags[36] && ItemBehaviour.itemUI.selectItem == DataManager.Item.Rabbit)
+				else if (SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.OpenHole01_04] && ItemBehaviour.itemUI.selectItem == DataManager.Item.Rabbit)
 				{
 					rabbitFrame = 1;
 					GameObject.Find("Scenes/01_04/Hole").transform.FindChild("Rabbit").gameObject.SetActive(true);
 					SingletonMonoBehaviour<SoundManager>.Instance.callSound(SoundManager.Sound.Hole);
 				}
-				else if (!SingletonMonoBehaviour<DataManager>.Instance.progressFlags[44] && SingletonMonoBehaviour<DataManager>.Instance.progressFlags[43])
+				else if (!SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.GetCarrot] && SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.FindCarrot])
 				{
 					//ニンジンを取りに行っていない状態
 				}
 				//ウサギに話す
-				else if (SingletonMonoBehaviour<DataManager>.Instance.progressFlags[44])
+				else if (SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.GetCarrot])
 				{
 					GameObject.Find("Canvas/Text/AnimalTalk").GetComponent<RectTransform>().localPosition = new Vector3(69,123,0);
 					rabbitTalkFrame = 1;
@@ -679,7 +679,7 @@ public class P01_04 : MonoBehaviour
 					GameObject.Find("Canvas/Text/AnimalTalk").GetComponent<RubyText>().setText(RabbitTalk[DataManager.Language,1]);
 				}
 				//何この穴
-				else if (!SingletonMonoBehaviour<DataManager>.Instance.progressFlags[36])
+				else if (!SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.OpenHole01_04])
 				{
 					ItemBehaviour.dispPigComment(PigComment.CommentID.CowDepression);
 				}
@@ -690,7 +690,7 @@ public class P01_04 : MonoBehaviour
 				}
 			}
 			//ニンジンを拾う
-			else if (hitObj.gameObject.name == "Carrot" && SingletonMonoBehaviour<DataManager>.Instance.progressFlags[43] && !SingletonMonoBehaviour<DataManager>.Instance.progressFlags[44])
+			else if (hitObj.gameObject.name == "Carrot" && SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.FindCarrot] && !SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.GetCarrot])
 			{
 				Stage01.changeProgressFlag(DataManager.ProgressFlag.GetCarrot,true);
 				ItemBehaviour.itemUI.getItem(DataManager.Item.Carrot);
@@ -713,12 +713,12 @@ public class P01_04 : MonoBehaviour
 		// A drag of more than 50 screen pixels left or right changes scene.
 		if(firstTapPoint.x - screenPos.x > 50f)
 		{
-			Stage01.ChangeScene(1, 1);
+			Stage01.ChangeScene(1, (int)ItemBehaviour.direction.left);
 			firstTapPoint = new Vector3(0,0,0);
 		}
 		else if(firstTapPoint.x - screenPos.x < -50f)
 		{
-			Stage01.ChangeScene(3, 2);
+			Stage01.ChangeScene(3, (int)ItemBehaviour.direction.right);
 		
 			firstTapPoint = new Vector3(0,0,0);
 		}

@@ -228,9 +228,9 @@ public class P01_05 : MonoBehaviour {
 		Vector3 mousePosition = Input.mousePosition;
 		Vector3 center = camera.ScreenToWorldPoint(mousePosition);
 
-		// The lever sound plays only once progressFlags[4] is set, and only for the piece just
+		// The lever sound plays only once GoatGet is set, and only for the piece just
 		// released that sits on its target. The target windows match those in checkClear.
-		if (SingletonMonoBehaviour<DataManager>.Instance.progressFlags[4]) {
+		if (SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.GoatGet]) {
 			if (sliderObj[0] == dragObj
 				&& 1.05f < sliderObj[0].transform.localPosition.x && sliderObj[0].transform.localPosition.x < 1.25f
 				&& 1f < sliderObj[0].transform.localPosition.y && sliderObj[0].transform.localPosition.y < 1.2f) {
@@ -254,11 +254,11 @@ public class P01_05 : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Solved means progressFlags[4] is set and sliderObj[0..2] are each inside their target box.
+	/// Solved means GoatGet is set and sliderObj[0..2] are each inside their target box.
 	/// The array must hold at least three pieces.
 	/// </summary>
 	private void checkClear () {
-		if (!SingletonMonoBehaviour<DataManager>.Instance.progressFlags[4]) {
+		if (!SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.GoatGet]) {
 			return;
 		}
 

@@ -57,7 +57,7 @@ public class P02_01 : MonoBehaviour {
 				}
 
 				// はじめての方へを表示するかどうか
-				if( !SingletonMonoBehaviour<DataManager>.Instance.progressFlags[70] ) {
+				if( !SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.DispHowTo4] ) {
 					GameObject.Find("UI/HowTo").transform.FindChild("Mask").gameObject.SetActive( true );
 					GameObject.Find("UI/HowTo").transform.FindChild("4").gameObject.SetActive( true );
 					GameObject.Find("Canvas/HowTo").transform.FindChild( DataManager.Language==0 ? "4" : "4e" ).gameObject.SetActive( true );
@@ -107,7 +107,7 @@ public class P02_01 : MonoBehaviour {
 							GameObject.Find("Scenes/02_01/Shed/Locker").GetComponent<SpriteRenderer>().sprite = ItemBehaviour.GetSprite("02/01/locker","locker_2");
 						}else if( lockerFrame == 30 ) {
 							// 消費済みか、未消費かでドア絵が違う
-							GameObject.Find("Scenes/02_01/Shed/Locker").GetComponent<SpriteRenderer>().sprite = ItemBehaviour.GetSprite("02/01/locker", SingletonMonoBehaviour<DataManager>.Instance.progressFlags[ 8 ] ? "locker_4" : "locker_3" );
+							GameObject.Find("Scenes/02_01/Shed/Locker").GetComponent<SpriteRenderer>().sprite = ItemBehaviour.GetSprite("02/01/locker", SingletonMonoBehaviour<DataManager>.Instance.progressFlags[ (int)DataManager.ProgressFlag.GetSchop ] ? "locker_4" : "locker_3" );
 							lockerFrame=0;
 						}
 					}else {
@@ -138,7 +138,7 @@ public class P02_01 : MonoBehaviour {
 							GameObject.Find("Scenes/02_01/Shed/Safe").GetComponent<SpriteRenderer>().sprite = ItemBehaviour.GetSprite("02/01/safe","safe_2");
 						}else if( safeFrame == 30 ) {
 							// 消費済みか、未消費かでドア絵が違う
-							GameObject.Find("Scenes/02_01/Shed/Safe").GetComponent<SpriteRenderer>().sprite = ItemBehaviour.GetSprite("02/01/safe", SingletonMonoBehaviour<DataManager>.Instance.progressFlags[ 11 ] ? "safe_4" : "safe_3" );
+							GameObject.Find("Scenes/02_01/Shed/Safe").GetComponent<SpriteRenderer>().sprite = ItemBehaviour.GetSprite("02/01/safe", SingletonMonoBehaviour<DataManager>.Instance.progressFlags[ (int)DataManager.ProgressFlag.GetFork ] ? "safe_4" : "safe_3" );
 							safeFrame=0;
 						}
 					}else {
@@ -316,7 +316,7 @@ public class P02_01 : MonoBehaviour {
 			}
 			if ( col != null ) {
 				if( col.gameObject.name == "Colorkey" ) {
-					if( !SingletonMonoBehaviour<DataManager>.Instance.progressFlags[ 7 ] ) {
+					if( !SingletonMonoBehaviour<DataManager>.Instance.progressFlags[ (int)DataManager.ProgressFlag.OpenColorLock ] ) {
 						// 色kyパズルパネルを出す
 						dispPazzle = true;
 						GameObject.Find("Scenes/02_01").transform.FindChild("ColorKeyPanel").gameObject.SetActive(true);
@@ -327,7 +327,7 @@ public class P02_01 : MonoBehaviour {
 						ItemBehaviour.displaySubWindow( true );					
 					}
 				}else if( col.gameObject.name == "Blackboard" ) {
-					if( !SingletonMonoBehaviour<DataManager>.Instance.progressFlags[ 9 ] ) {
+					if( !SingletonMonoBehaviour<DataManager>.Instance.progressFlags[ (int)DataManager.ProgressFlag.ClearBlackBoard ] ) {
 						// 黒板パズルパネルを出す
 						dispPazzle = true;
 						GameObject.Find("Scenes/02_01").transform.FindChild("BlackBoardPanel").gameObject.SetActive(true);
@@ -336,16 +336,16 @@ public class P02_01 : MonoBehaviour {
 						ItemBehaviour.displaySubWindow( true );					
 					}
 				}else if( col.gameObject.name == "Locker" ) {
-					// The locker only opens once flag 7, the colour key puzzle, is solved. While
-					// it is open, the first tap takes the item if flag 8 is unset, and later taps
-					// close it.
-					if( SingletonMonoBehaviour<DataManager>.Instance.progressFlags[ 7 ] ) {
+					// The locker only opens once OpenColorLock, the colour key puzzle, is solved.
+					// While it is open, the first tap takes the item if GetSchop is unset, and
+					// later taps close it.
+					if( SingletonMonoBehaviour<DataManager>.Instance.progressFlags[ (int)DataManager.ProgressFlag.OpenColorLock ] ) {
 						if( !openLocker ) {
 							SingletonMonoBehaviour<SoundManager>.Instance.callSound( SoundManager.Sound.OpenLocker );
 							openLocker = true;
 							lockerFrame = 1;
 						}else {
-							if( !SingletonMonoBehaviour<DataManager>.Instance.progressFlags[ 8 ] ) {
+							if( !SingletonMonoBehaviour<DataManager>.Instance.progressFlags[ (int)DataManager.ProgressFlag.GetSchop ] ) {
 								col.gameObject.GetComponent<SpriteRenderer>().sprite = ItemBehaviour.GetSprite("02/01/locker","locker_4");
 								Stage02.changeProgressFlag( DataManager.ProgressFlag.GetSchop , true );
 								ItemBehaviour.itemUI.getItem( DataManager.Item.Schop );
@@ -361,7 +361,7 @@ public class P02_01 : MonoBehaviour {
 					}
 				
 				}else if( col.gameObject.name == "Safe" ) {
-					if( !SingletonMonoBehaviour<DataManager>.Instance.progressFlags[ 10 ] ) {
+					if( !SingletonMonoBehaviour<DataManager>.Instance.progressFlags[ (int)DataManager.ProgressFlag.OpenSafeLock ] ) {
 						// ボタンキーパズルパネルを出す
 						dispPazzle = true;
 						GameObject.Find("Scenes/02_01").transform.FindChild("ButtonKeyPanel").gameObject.SetActive(true);
@@ -369,14 +369,14 @@ public class P02_01 : MonoBehaviour {
 						// サブウインドウ状態へ（位置変化なし・常時触れる）
 						ItemBehaviour.displaySubWindow( true );
 					}else {
-						// Once flag 10 is set the safe behaves like the locker: a tap opens it, a
-						// tap takes the fork, a tap closes it.
+						// Once OpenSafeLock is set the safe behaves like the locker: a tap opens
+						// it, a tap takes the fork, a tap closes it.
 						if( !openSafe ) {
 							SingletonMonoBehaviour<SoundManager>.Instance.callSound( SoundManager.Sound.OpenSafe );
 							openSafe = true;
 							safeFrame = 1;
 						}else {
-							if( !SingletonMonoBehaviour<DataManager>.Instance.progressFlags[ 11 ] ) {
+							if( !SingletonMonoBehaviour<DataManager>.Instance.progressFlags[ (int)DataManager.ProgressFlag.GetFork ] ) {
 								col.gameObject.GetComponent<SpriteRenderer>().sprite = ItemBehaviour.GetSprite("02/01/safe","safe_4");
 								Stage02.changeProgressFlag( DataManager.ProgressFlag.GetFork , true );
 								ItemBehaviour.itemUI.getItem( DataManager.Item.Fork );
@@ -388,7 +388,7 @@ public class P02_01 : MonoBehaviour {
 						}
 					}
 				}else if( col.gameObject.name == "Widebox" ) {
-					if( !SingletonMonoBehaviour<DataManager>.Instance.progressFlags[ 12 ] ) {
+					if( !SingletonMonoBehaviour<DataManager>.Instance.progressFlags[ (int)DataManager.ProgressFlag.OpenWideBoxLock ] ) {
 						// ダイアルパズルパネルを出す
 						dispPazzle = true;
 						GameObject.Find("Scenes/02_01").transform.FindChild("DialPanel").gameObject.SetActive(true);
@@ -396,14 +396,14 @@ public class P02_01 : MonoBehaviour {
 						// サブウインドウ状態へ（位置変化なし・常時触れる）
 						ItemBehaviour.displaySubWindow( true );
 					}else {
-						// Flag 13 is set when the lid animation ends. After that, taps give the
-						// wheelbarrow once, guarded by flag 14.
-						if( !SingletonMonoBehaviour<DataManager>.Instance.progressFlags[ 13 ] ) {
+						// OpenWideBoxTop is set when the lid animation ends. After that, taps give
+						// the wheelbarrow once, guarded by GetWheelBarrow.
+						if( !SingletonMonoBehaviour<DataManager>.Instance.progressFlags[ (int)DataManager.ProgressFlag.OpenWideBoxTop ] ) {
 							// 蓋をあける
 							SingletonMonoBehaviour<SoundManager>.Instance.callSound( SoundManager.Sound.OpenWidebox );
 							wideBoxFrame = 1;
 						}else {
-							if( !SingletonMonoBehaviour<DataManager>.Instance.progressFlags[ 14 ] ) {
+							if( !SingletonMonoBehaviour<DataManager>.Instance.progressFlags[ (int)DataManager.ProgressFlag.GetWheelBarrow ] ) {
 								Stage02.changeProgressFlag( DataManager.ProgressFlag.GetWheelBarrow , true );
 								ItemBehaviour.itemUI.getItem( DataManager.Item.Wheelbarrow );
 							}
@@ -491,12 +491,12 @@ public class P02_01 : MonoBehaviour {
 			
 			// When a puzzle was just solved, the door opens right away. DelayTap is cleared again
 			// because the open animation already blocks taps.
-			if( pazzleID == 0 && SingletonMonoBehaviour<DataManager>.Instance.progressFlags[ 7 ] ) {
+			if( pazzleID == 0 && SingletonMonoBehaviour<DataManager>.Instance.progressFlags[ (int)DataManager.ProgressFlag.OpenColorLock ] ) {
 				SingletonMonoBehaviour<SoundManager>.Instance.callSound( SoundManager.Sound.OpenLocker );
 				openLocker = true;
 				lockerFrame = 1;
 				ItemBehaviour.DelayTap = false;				
-			}else if( pazzleID == 2 && SingletonMonoBehaviour<DataManager>.Instance.progressFlags[ 10 ] ) {
+			}else if( pazzleID == 2 && SingletonMonoBehaviour<DataManager>.Instance.progressFlags[ (int)DataManager.ProgressFlag.OpenSafeLock ] ) {
 				SingletonMonoBehaviour<SoundManager>.Instance.callSound( SoundManager.Sound.OpenSafe );
 				openSafe = true;
 				safeFrame = 1;

@@ -347,12 +347,12 @@ public class P03_01 : MonoBehaviour
 			// 少し大きく横スワイプした時
 			if (firstTapPoint.x - mousePosition.x > 50)
 			{
-				Stage03.ChangeScene(2, 1);
+				Stage03.ChangeScene(2, (int)ItemBehaviour.direction.left);
 				firstTapPoint = new Vector3();
 			}
 			else if (firstTapPoint.x - mousePosition.x < -50)
 			{
-				Stage03.ChangeScene(4, 2);
+				Stage03.ChangeScene(4, (int)ItemBehaviour.direction.right);
 				firstTapPoint = new Vector3();
 			}
 		}

@@ -58,14 +58,14 @@ public class P03_02 : MonoBehaviour {
 					digFrame=0;
 					digAnim=0;
 					GameObject.Find("Scenes/03_02/Hole").transform.FindChild("Dig").gameObject.SetActive(false);
-					// Only when flags 32 to 36 are all set is flag 66 raised and the shovel used
-					// up. Digging the last of those holes consumes the shovel.
-					if(SingletonMonoBehaviour<DataManager>.Instance.progressFlags[32]&&
-						SingletonMonoBehaviour<DataManager>.Instance.progressFlags[33]&&
-						SingletonMonoBehaviour<DataManager>.Instance.progressFlags[34]&&
-					   SingletonMonoBehaviour<DataManager>.Instance.progressFlags[35]&&
-					   SingletonMonoBehaviour<DataManager>.Instance.progressFlags[36]){
-						SingletonMonoBehaviour<DataManager>.Instance.progressFlags[66]=true;
+					// Only when all five OpenHole flags are set is DisposalSchop raised and the
+					// shovel used up. Digging the last of those holes consumes the shovel.
+					if(SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.OpenHole03_02]&&
+						SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.OpenHole03_04_02]&&
+						SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.OpenHole03_04_03]&&
+					   SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.OpenHole03_04_04]&&
+					   SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.OpenHole01_04]){
+						SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.DisposalSchop]=true;
 						ItemBehaviour.itemUI.useItem(DataManager.Item.Schop);
 					}
 				}
@@ -208,7 +208,7 @@ public class P03_02 : MonoBehaviour {
 			if(col.name=="HoleTouch"){
 				// Before the hole is open, only the shovel digs; any other item just gets a
 				// comment. After it is open, the hole takes the rabbit.
-				if(!SingletonMonoBehaviour<DataManager>.Instance.progressFlags[32]){
+				if(!SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.OpenHole03_02]){
 					if(ItemBehaviour.itemUI.selectItem==DataManager.Item.Schop){
 								SingletonMonoBehaviour<SoundManager>.Instance.callSound(SoundManager.Sound.Schop);
 							digFrame=1;
@@ -257,10 +257,10 @@ public class P03_02 : MonoBehaviour {
 		// A horizontal drag of more than 50 pixels changes screen, left or right. Clearing the
 		// start point allows only one change per press.
 		if(firstTapPoint.x-mousePos.x>50){
-			Stage03.ChangeScene(3,1);
+			Stage03.ChangeScene(3,(int)ItemBehaviour.direction.left);
 			firstTapPoint=new Vector3();
 		}else if(firstTapPoint.x-mousePos.x<-50){
-			Stage03.ChangeScene(1,2);
+			Stage03.ChangeScene(1,(int)ItemBehaviour.direction.right);
 			firstTapPoint=new Vector3();
 		}
 	}

@@ -199,13 +199,14 @@ public class P03_03 : MonoBehaviour {
 		//なんかのコライダーがあったら
 		foreach(Collider2D col in _coll){
 			if(col.name=="TouchStable"){
-				// Tapping the stable steps through its states. It shows the puzzle until flag 41
-				// is set, then opens the door until flag 42 is set, then leaves for Stage04.
-				if(!SingletonMonoBehaviour<DataManager>.Instance.progressFlags[41]){
+				// Tapping the stable steps through its states. It shows the puzzle until
+				// OpenStableLock is set, then opens the door until OpenStable is set, then leaves
+				// for Stage04.
+				if(!SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.OpenStableLock]){
 					dispPazzle=true;
 					GameObject.Find("Scenes/03_03").transform.FindChild("ArrowKeyPanel").gameObject.SetActive(true);
 					ItemBehaviour.displaySubWindow(true);
-				}else if(!SingletonMonoBehaviour<DataManager>.Instance.progressFlags[42]){
+				}else if(!SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.OpenStable]){
 					SingletonMonoBehaviour<SoundManager>.Instance.callSound(SoundManager.Sound.OpenDoor);
 					doorOpenFrame=1;
 					GameObject.Find("Scenes/03_03/Shutter").transform.GetComponent<SpriteRenderer>().sprite=ItemBehaviour.GetSprite("03/03/Shutter","shutter_1");
@@ -236,11 +237,11 @@ public class P03_03 : MonoBehaviour {
 					ItemBehaviour.itemUI.useItem(DataManager.Item.Saddle);
 					SingletonMonoBehaviour<SoundManager>.Instance.callSound(SoundManager.Sound.HoseEquip);
 					equipped=true;
-				}else if(SingletonMonoBehaviour<DataManager>.Instance.progressFlags[58]
-				         &&SingletonMonoBehaviour<DataManager>.Instance.progressFlags[59]
-				         &&SingletonMonoBehaviour<DataManager>.Instance.progressFlags[60]
-				         &&SingletonMonoBehaviour<DataManager>.Instance.progressFlags[64]
-				         &&SingletonMonoBehaviour<DataManager>.Instance.progressFlags[65]
+				}else if(SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.EquipHood]
+				         &&SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.EquipReins]
+				         &&SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.EquipSaddle]
+				         &&SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.EquipGoggles]
+				         &&SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.EquipHelmet]
 				         &&ItemBehaviour.itemUI.selectItem==DataManager.Item.Whip4){
 
 					DataManager.saveData(3,3);
@@ -254,9 +255,9 @@ public class P03_03 : MonoBehaviour {
 					SingletonMonoBehaviour<SoundManager>.Instance.callSound(SoundManager.Sound.Horse);
 					GameObject.Find("Canvas/Text/AnimalTalk").GetComponent<RubyText>().setText(HorseTalk[DataManager.Language,6]);
 				}else{
-					// Before flag 62 the long greeting runs, starting at index 10. After it, a
+					// Before HorseTalk the long greeting runs, starting at index 10. After it, a
 					// single line is shown.
-					if(!SingletonMonoBehaviour<DataManager>.Instance.progressFlags[62]){
+					if(!SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.HorseTalk]){
 						horseTalkFrame=1;
 						horseTalk=10;
 						GameObject.Find("Scenes/03_03/Horse").transform.FindChild("Balloon").gameObject.SetActive(true);
@@ -274,9 +275,9 @@ public class P03_03 : MonoBehaviour {
 				// Equipping the last of hood, reins and saddle shows the costume line. Equipping
 				// any earlier one gives no talk.
 				if(equipped){
-					if(SingletonMonoBehaviour<DataManager>.Instance.progressFlags[58]
-					   &&SingletonMonoBehaviour<DataManager>.Instance.progressFlags[59]
-					   &&SingletonMonoBehaviour<DataManager>.Instance.progressFlags[60]){
+					if(SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.EquipHood]
+					   &&SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.EquipReins]
+					   &&SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.EquipSaddle]){
 						horseTalkFrame=1;
 						horseTalk=0;
 						GameObject.Find("Scenes/03_03/Horse").transform.FindChild("Balloon").gameObject.SetActive(true);
@@ -296,10 +297,10 @@ public class P03_03 : MonoBehaviour {
 		//移動の方向閾値超えたら発動
 		if(firstTapPoint==new Vector3())return;
 		if(firstTapPoint.x-mousePos.x>50){
-			Stage03.ChangeScene(4,1);
+			Stage03.ChangeScene(4,(int)ItemBehaviour.direction.left);
 			firstTapPoint=new Vector3();
 		}else if(firstTapPoint.x-mousePos.x<-50){
-			Stage03.ChangeScene(2,2);
+			Stage03.ChangeScene(2,(int)ItemBehaviour.direction.right);
 			firstTapPoint=new Vector3();
 		}
 	}

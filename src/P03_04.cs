@@ -888,12 +888,12 @@ public class P03_04 : MonoBehaviour {
 			{
 				if((firstTapPoint.x - screenPoint.x) > 50)
 				{
-					Stage03.ChangeScene(1,1);
+					Stage03.ChangeScene(1,(int)ItemBehaviour.direction.left);
 					firstTapPoint = Vector3.zero;
 				}
 				else if((firstTapPoint.x - screenPoint.x) < -50)
 				{
-					Stage03.ChangeScene(3,2);
+					Stage03.ChangeScene(3,(int)ItemBehaviour.direction.right);
 					firstTapPoint = Vector3.zero;
 				}
 			}

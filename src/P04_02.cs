@@ -340,7 +340,7 @@ public class P04_02 : MonoBehaviour
 		if(firstTapPoint.y > 200 && inputPoint.y - firstTapPoint.y < -100)
 		{
 			// The swipe limits match P04_01.
-			Stage04.ChangeScene(1,3);
+			Stage04.ChangeScene(1,(int)ItemBehaviour.direction.front);
 		}
 	}
 	

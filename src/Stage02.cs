@@ -73,9 +73,9 @@ public class Stage02 : ItemBehaviour
 			Camera currentCamera = CurrentScene.transform.FindChild("Camera").GetComponent<Camera>();
 			Camera nextCamera = NextScene.transform.FindChild("Camera").GetComponent<Camera>();
 
-			// Direction 1 slides the view left: both viewports move left by kChangeRectX while the
+			// Left slides the view left: both viewports move left by kChangeRectX while the
 			// cameras move right, so the next room enters from the right edge.
-			if (ItemBehaviour.ChangeDirection == 1)
+			if (ItemBehaviour.ChangeDirection == (int)ItemBehaviour.direction.left)
 			{
 				currentCamera.rect = new Rect(currentCamera.rect.x - DataManager.kChangeRectX, 0f, 1f, 1f);
 				currentCamera.transform.localPosition = new Vector3(currentCamera.transform.localPosition.x + DataManager.kMoveX, currentCamera.transform.localPosition.y, currentCamera.transform.localPosition.z);
@@ -89,7 +89,7 @@ public class Stage02 : ItemBehaviour
 					end = true;
 				}
 			}
-			else if (ItemBehaviour.ChangeDirection == 2)
+			else if (ItemBehaviour.ChangeDirection == (int)ItemBehaviour.direction.right)
 			{
 				currentCamera.rect = new Rect(currentCamera.rect.x + DataManager.kChangeRectX, 0f, 1f, 1f);
 				currentCamera.transform.localPosition = new Vector3(currentCamera.transform.localPosition.x - DataManager.kMoveX, currentCamera.transform.localPosition.y, currentCamera.transform.localPosition.z);
@@ -101,9 +101,9 @@ public class Stage02 : ItemBehaviour
 					end = true;
 				}
 			}
-			else if (ItemBehaviour.ChangeDirection == 3)
+			else if (ItemBehaviour.ChangeDirection == (int)ItemBehaviour.direction.front)
 			{
-				// Direction 3 only drops the current camera 0.8 per frame; past -8.6 that is about
+				// Front only drops the current camera 0.8 per frame; past -8.6 that is about
 				// 11 frames.
 				currentCamera.transform.localPosition = new Vector3(0, currentCamera.transform.localPosition.y - 0.8f, ItemBehaviour.kCameraMainPositionZ);
 
@@ -152,7 +152,7 @@ public class Stage02 : ItemBehaviour
 			Camera camera = nextScene.transform.FindChild("Camera").GetComponent<Camera>();
 			camera.depth = (float)ItemBehaviour.kChangeCameraDepth;
 
-			if (direction == 1)
+			if (direction == (int)ItemBehaviour.direction.left)
 			{
 				camera.rect = new Rect(1f, 0f, 1f, 1f);
 				// The next camera starts one screen to the right (rect x = 1) and 33 moves back,
@@ -160,7 +160,7 @@ public class Stage02 : ItemBehaviour
 				// kChangeRectX cover one screen width.
 				camera.transform.localPosition = new Vector3(DataManager.kMoveX * -33, camera.transform.localPosition.y, camera.transform.localPosition.z);
 			}
-			else if (direction == 2)
+			else if (direction == (int)ItemBehaviour.direction.right)
 			{
 				camera.rect = new Rect(-1f, 0f, 1f, 1f);
 				camera.transform.localPosition = new Vector3(DataManager.kMoveX * 33, camera.transform.localPosition.y, camera.transform.localPosition.z);

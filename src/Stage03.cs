@@ -68,29 +68,29 @@ public class Stage03 : ItemBehaviour
 
 		if ( ChangingScene ) {
 			bool sceneChanged = false;
-			Camera currentScene = CurrentScene.transform.FindChild( "Camera" ).GetComponent<Camera>();
-			Camera nextScene = NextScene.transform.FindChild( "Camera" ).GetComponent<Camera>();
+			Camera currentCamera = CurrentScene.transform.FindChild( "Camera" ).GetComponent<Camera>();
+			Camera nextCamera = NextScene.transform.FindChild( "Camera" ).GetComponent<Camera>();
 
-			// Direction 1 slides both cameras' viewports left by kChangeRectX each frame until the
-			// current view has moved fully off screen at x <= -1. Direction 2 is the mirror image.
-			if ( ChangeDirection == 1 ) {
+			// Left slides both cameras' viewports left by kChangeRectX each frame until the
+			// current view has moved fully off screen at x <= -1. Right is the mirror image.
+			if ( ChangeDirection == (int)direction.left ) {
 
-				currentScene.rect = new Rect(currentScene.rect.x - DataManager.kChangeRectX, 0, 1.0f, 1.0f );
-				currentScene.transform.localPosition = new Vector3( currentScene.transform.localPosition.x + DataManager.kMoveX, currentScene.transform.localPosition.y, currentScene.transform.localPosition.z );
-				nextScene.rect = new Rect(nextScene.rect.x - DataManager.kChangeRectX, 0, 1.0f, 1.0f );
-				nextScene.transform.localPosition = new Vector3( nextScene.transform.localPosition.x + DataManager.kMoveX, nextScene.transform.localPosition.y, nextScene.transform.localPosition.z );
-				if ( currentScene.rect.x <= -1 ) sceneChanged = true;
-			} else if ( ChangeDirection == 2 ) {
-				currentScene.rect = new Rect(currentScene.rect.x + DataManager.kChangeRectX, 0, 1.0f, 1.0f );
-				currentScene.transform.localPosition = new Vector3( currentScene.transform.localPosition.x - DataManager.kMoveX, currentScene.transform.localPosition.y, currentScene.transform.localPosition.z );
-				nextScene.rect = new Rect(nextScene.rect.x + DataManager.kChangeRectX, 0, 1.0f, 1.0f );
-				nextScene.transform.localPosition = new Vector3( nextScene.transform.localPosition.x - DataManager.kMoveX, nextScene.transform.localPosition.y, nextScene.transform.localPosition.z );
-				if ( currentScene.rect.x >= 1 ) sceneChanged = true;
-			} else if ( ChangeDirection == 3 ) {
-				// Direction 3 moves only the current camera down 0.8 per frame until it is below y
+				currentCamera.rect = new Rect(currentCamera.rect.x - DataManager.kChangeRectX, 0, 1.0f, 1.0f );
+				currentCamera.transform.localPosition = new Vector3( currentCamera.transform.localPosition.x + DataManager.kMoveX, currentCamera.transform.localPosition.y, currentCamera.transform.localPosition.z );
+				nextCamera.rect = new Rect(nextCamera.rect.x - DataManager.kChangeRectX, 0, 1.0f, 1.0f );
+				nextCamera.transform.localPosition = new Vector3( nextCamera.transform.localPosition.x + DataManager.kMoveX, nextCamera.transform.localPosition.y, nextCamera.transform.localPosition.z );
+				if ( currentCamera.rect.x <= -1 ) sceneChanged = true;
+			} else if ( ChangeDirection == (int)direction.right ) {
+				currentCamera.rect = new Rect(currentCamera.rect.x + DataManager.kChangeRectX, 0, 1.0f, 1.0f );
+				currentCamera.transform.localPosition = new Vector3( currentCamera.transform.localPosition.x - DataManager.kMoveX, currentCamera.transform.localPosition.y, currentCamera.transform.localPosition.z );
+				nextCamera.rect = new Rect(nextCamera.rect.x + DataManager.kChangeRectX, 0, 1.0f, 1.0f );
+				nextCamera.transform.localPosition = new Vector3( nextCamera.transform.localPosition.x - DataManager.kMoveX, nextCamera.transform.localPosition.y, nextCamera.transform.localPosition.z );
+				if ( currentCamera.rect.x >= 1 ) sceneChanged = true;
+			} else if ( ChangeDirection == (int)direction.front ) {
+				// Front moves only the current camera down 0.8 per frame until it is below y
 				// = -8.6, so it takes about 11 frames starting from y = 0.
-				currentScene.transform.localPosition = new Vector3( 0f, currentScene.transform.localPosition.y - 0.8f, kCameraMainPositionZ );
-				if ( currentScene.transform.localPosition.y < -8.6 ) sceneChanged = true;
+				currentCamera.transform.localPosition = new Vector3( 0f, currentCamera.transform.localPosition.y - 0.8f, kCameraMainPositionZ );
+				if ( currentCamera.transform.localPosition.y < -8.6 ) sceneChanged = true;
 			}
 
 			// Both cameras are reset to full-screen main positions, so the outgoing scene's camera
@@ -101,8 +101,8 @@ public class Stage03 : ItemBehaviour
 				mainCamera.depth = kMainCameraDepth;
 				mainCamera.rect = new Rect(0, 0, 1.0f, 1.0f );
 				mainCamera.transform.localPosition = new Vector3( kCameraMainPositionX, kCameraMainPositionY, kCameraMainPositionZ );
-				currentScene.rect = new Rect(0, 0, 1.0f, 1.0f );
-				currentScene.transform.localPosition = new Vector3( kCameraMainPositionX, kCameraMainPositionY, kCameraMainPositionZ );
+				currentCamera.rect = new Rect(0, 0, 1.0f, 1.0f );
+				currentCamera.transform.localPosition = new Vector3( kCameraMainPositionX, kCameraMainPositionY, kCameraMainPositionZ );
 				TouchEnable = true;
 				ChangingScene = false;
 				CurrentScene.SetActive(  false );
@@ -131,12 +131,12 @@ public class Stage03 : ItemBehaviour
 			Camera mainCamera = nextScene.transform.FindChild( "Camera" ).GetComponent<Camera>();
 			mainCamera.depth = kChangeCameraDepth;
 
-			if ( direction == 1 || direction == 2 ) {
+			if ( direction == (int)ItemBehaviour.direction.left || direction == (int)ItemBehaviour.direction.right ) {
 				// The incoming viewport starts one full screen off to the side it slides in from.
 				// Its position is offset 33 steps of kMoveX so that it reaches the main position
 				// as its rect arrives at 0.
-				mainCamera.rect = new Rect(direction == 1 ? 1.0f : -1.0f, 0, 1.0f, 1.0f );
-				mainCamera.transform.localPosition = new Vector3( DataManager.kMoveX * 33 * ( direction == 1 ? -1 : 1 ), mainCamera.transform.localPosition.y, mainCamera.transform.localPosition.z );
+				mainCamera.rect = new Rect(direction == (int)ItemBehaviour.direction.left ? 1.0f : -1.0f, 0, 1.0f, 1.0f );
+				mainCamera.transform.localPosition = new Vector3( DataManager.kMoveX * 33 * ( direction == (int)ItemBehaviour.direction.left ? -1 : 1 ), mainCamera.transform.localPosition.y, mainCamera.transform.localPosition.z );
 			}
 		}
 	}

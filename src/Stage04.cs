@@ -69,9 +69,9 @@ public class Stage04 : ItemBehaviour
 			Camera currentCamera = CurrentScene.transform.FindChild("Camera").GetComponent<Camera>();
 			Camera nextCamera = NextScene.transform.FindChild("Camera").GetComponent<Camera>();
 
-			// Direction 1 slides both cameras left by 0.03 of the viewport per frame; they finish
+			// Left slides both cameras left by 0.03 of the viewport per frame; they finish
 			// after about 34 frames when the old rect reaches -1.
-			if (ChangeDirection == 1)
+			if (ChangeDirection == (int)direction.left)
 			{
 				currentCamera.rect = new Rect(currentCamera.rect.x - (0.03f), 0, 1, 1);
 				currentCamera.transform.localPosition = new Vector3(currentCamera.transform.localPosition.x + (0.085f), currentCamera.transform.localPosition.y, currentCamera.transform.localPosition.z);
@@ -83,7 +83,7 @@ public class Stage04 : ItemBehaviour
 					done = true;
 				}
 			}
-			else if (ChangeDirection == 2)
+			else if (ChangeDirection == (int)direction.right)
 			{
 				currentCamera.rect = new Rect(currentCamera.rect.x + (0.03f), 0, 1, 1);
 				currentCamera.transform.localPosition = new Vector3(currentCamera.transform.localPosition.x - (0.085f), currentCamera.transform.localPosition.y, currentCamera.transform.localPosition.z);
@@ -95,9 +95,9 @@ public class Stage04 : ItemBehaviour
 					done = true;
 				}
 			}
-			else if (ChangeDirection == 3)
+			else if (ChangeDirection == (int)direction.front)
 			{
-				// Direction 3 only drops the current camera 0.8 per frame until it passes -8.6,
+				// Front only drops the current camera 0.8 per frame until it passes -8.6,
 				// about 11 frames.
 				currentCamera.transform.localPosition = new Vector3(0, currentCamera.transform.localPosition.y - 0.8f, ItemBehaviour.kCameraMainPositionZ);
 
@@ -145,8 +145,8 @@ public class Stage04 : ItemBehaviour
 	}
 
 	/// <summary>
-	/// Directions: 1 and 2 slide horizontally, 3 drops the view, and 100 and above draw the new
-	/// scene on top as a zoom.
+	/// Directions: left and right slide horizontally, front drops the view, and 100 and above draw
+	/// the new scene on top as a zoom.
 	/// </summary>
 	public static void ChangeScene(int sceneNo, int direction)
 	{
@@ -163,12 +163,12 @@ public class Stage04 : ItemBehaviour
 		{
 			camera.depth = kChangeCameraDepth;
 
-			if (direction == 1 || direction == 2)
+			if (direction == (int)ItemBehaviour.direction.left || direction == (int)ItemBehaviour.direction.right)
 			{
 				// The incoming camera starts one full viewport off-screen on the side it slides in
 				// from, offset 2.805 in world x.
-				camera.rect = new Rect((direction == 1 ? 1 : -1), 0, 1, 1);
-				camera.transform.localPosition = new Vector3((2.805f * (direction == 1 ? -1 : 1)), camera.transform.localPosition.y, camera.transform.localPosition.z);
+				camera.rect = new Rect((direction == (int)ItemBehaviour.direction.left ? 1 : -1), 0, 1, 1);
+				camera.transform.localPosition = new Vector3((2.805f * (direction == (int)ItemBehaviour.direction.left ? -1 : 1)), camera.transform.localPosition.y, camera.transform.localPosition.z);
 			}
 		}
 		else
