@@ -112,8 +112,7 @@ public class ArrowKey : MonoBehaviour
 
 		// The answer is only checked once BirthChick is set; before that any arrow setting does
 		// nothing.
-		bool flag = SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.BirthChick];
-		if (flag == false)
+		if (!SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)DataManager.ProgressFlag.BirthChick])
 		{
 			return;
 		}

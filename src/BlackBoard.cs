@@ -114,7 +114,7 @@ public class BlackBoard : MonoBehaviour
 
                 // This runs in every frame the pointer is held over the board, and each call scans
                 // the whole texture.
-                eraseTexture((int)((coverTexture.width * (ls / 4.5f))), (int)((coverTexture.height * (le / 3.3f))));
+                eraseTexture((int)(coverTexture.width * (ls / 4.5f)), (int)(coverTexture.height * (le / 3.3f)));
 			}
 		}
 

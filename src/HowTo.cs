@@ -88,7 +88,7 @@ public class HowTo : MonoBehaviour
 		firstTapPoint = vec;
 		swipeStartPoint = vec;
 		touch = true;
-		Collider2D[] collider = Physics2D.OverlapPointAll ((Vector2)vec);
+		Collider2D[] collider = Physics2D.OverlapPointAll (vec);
 		
 		foreach (Collider2D col in collider) {
 			

@@ -56,7 +56,7 @@ public class Opening : MonoBehaviour
 	{
 		// Hides the text at once so the first line can fade in from zero.
 		prologueText.CrossFadeAlpha (0f, 0f, true);
-		kCrossFadeFrame = ((int)(kCrossFadeDuration * Application.targetFrameRate));
+		kCrossFadeFrame = (int)(kCrossFadeDuration * Application.targetFrameRate);
 		
 		 string unitId = "YOUR_AD_UNIT_ID";
 		 // create a banner
@@ -143,7 +143,7 @@ public class Opening : MonoBehaviour
 			// Prologue.Length counts both languages, so halving it gives the lines per language.
 			if (Prologue.Length / 2 > textID) {
 				//テキストの設定				
-				prologueText.GetComponent<RubyText> ().setText (Prologue [(int)DataManager.Language, textID]);
+				prologueText.GetComponent<RubyText> ().setText (Prologue [DataManager.Language, textID]);
 				
 				
 				//テキストの表示を開始（徐々に表示される）

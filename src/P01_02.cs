@@ -270,8 +270,8 @@ public class P01_02 : MonoBehaviour {
 			// alpha and 2.0 units higher before the item is given.
 			if (chickenFrame++ < 20) {
 				chickenObj.transform.localPosition = new Vector3(chickenObj.transform.localPosition.x, chickenObj.transform.localPosition.y + 0.1f, chickenObj.transform.localPosition.z);
-				chickenObj.transform.GetComponent<SpriteRenderer>().color = new Color(1.0f, 1.0f, 1.0f, 1.0f - (float)chickenFrame * 0.03f);
-				shadowObj.transform.GetComponent<SpriteRenderer>().color = new Color(1.0f, 1.0f, 1.0f, 1.0f - (float)chickenFrame * 0.03f);
+				chickenObj.transform.GetComponent<SpriteRenderer>().color = new Color(1.0f, 1.0f, 1.0f, 1.0f - chickenFrame * 0.03f);
+				shadowObj.transform.GetComponent<SpriteRenderer>().color = new Color(1.0f, 1.0f, 1.0f, 1.0f - chickenFrame * 0.03f);
 			} else {
 				chickenTouch = false;
 				ItemBehaviour.itemUI.getItem(DataManager.Item.Chicken);
@@ -282,8 +282,8 @@ public class P01_02 : MonoBehaviour {
 			GameObject dogObj = GameObject.Find("Scenes/01_02/Dog");
 			GameObject shadowObj = GameObject.Find("Scenes/01_02/Dog/ShadowDog");
 			if (dogFrame++ < 20) {
-				dogObj.transform.GetComponent<SpriteRenderer>().color = new Color(1.0f, 1.0f, 1.0f, 1.0f - (float)dogFrame * 0.03f);
-				shadowObj.transform.GetComponent<SpriteRenderer>().color = new Color(1.0f, 1.0f, 1.0f, 1.0f - (float)dogFrame * 0.03f);
+				dogObj.transform.GetComponent<SpriteRenderer>().color = new Color(1.0f, 1.0f, 1.0f, 1.0f - dogFrame * 0.03f);
+				shadowObj.transform.GetComponent<SpriteRenderer>().color = new Color(1.0f, 1.0f, 1.0f, 1.0f - dogFrame * 0.03f);
 			} else {
 				dogTouch = false;
 				// The milk bottle is used up only after the fade, and the dog item is added in the

@@ -207,9 +207,9 @@ public class P01_03 : MonoBehaviour {
 			// drops below zero at goatFrame 34 (1 - 34 * 0.03 = -0.02) and the goat stays
 			// invisible until the item is granted.
 			if (goatFrame++ < 60) {
-				goat.transform.GetComponent<SpriteRenderer>().color = new Color(1.0f, 1.0f, 1.0f, 1-(float)goatFrame * 0.03f);
-				goatTalk.transform.GetComponent<SpriteRenderer>().color = new Color(1.0f, 1.0f, 1.0f, 1-(float)goatFrame * 0.03f);
-				shadow.transform.GetComponent<SpriteRenderer>().color = new Color(1.0f, 1.0f, 1.0f, 1-(float)goatFrame * 0.03f);
+				goat.transform.GetComponent<SpriteRenderer>().color = new Color(1.0f, 1.0f, 1.0f, 1-goatFrame * 0.03f);
+				goatTalk.transform.GetComponent<SpriteRenderer>().color = new Color(1.0f, 1.0f, 1.0f, 1-goatFrame * 0.03f);
+				shadow.transform.GetComponent<SpriteRenderer>().color = new Color(1.0f, 1.0f, 1.0f, 1-goatFrame * 0.03f);
 			} else {
 				goatTouch = false;
 				Stage01.changeProgressFlag(DataManager.ProgressFlag.GoatGet, true);

@@ -101,10 +101,10 @@ public class RubyText : MonoBehaviour {
 	private void createRuby(GameObject parent, int maxLines, int line, int maxRows, int row, string str, string ruby) {
 		//ルビのルビテキストからオブジェクトを生成
 		GameObject prefab = (GameObject)Resources.Load("Common/RubyText");
-		GameObject rubyObject = (GameObject)Instantiate(prefab);
+		GameObject rubyObject = Instantiate(prefab);
 		rubyObject.transform.SetParent(parent.transform);
 		UnityEngine.UI.Text rubyText = rubyObject.GetComponent<UnityEngine.UI.Text>();
-		rubyText.fontSize = (int)(baseText.fontSize / 2);
+		rubyText.fontSize = baseText.fontSize / 2;
 		// A two-character reading over two or more base characters is spread out, so "AB" becomes
 		// "A B".
 		if (ruby.Length == 2 && str.Length >= ruby.Length) {

@@ -106,7 +106,7 @@ public class Stage01 : ItemBehaviour {
 			} else if (ChangeDirection == (int)direction.front) {
 				// The front transition moves only the current camera down by 0.8 per frame until y
 				// falls below -8.6.
-				currentCamera.transform.localPosition = new Vector3(0, currentCamera.transform.localPosition.y - 0.8f, (float)kCameraMainPositionZ);
+				currentCamera.transform.localPosition = new Vector3(0, currentCamera.transform.localPosition.y - 0.8f, kCameraMainPositionZ);
 				if(currentCamera.transform.localPosition.y < -8.6f){
 					finish = true;
 				}

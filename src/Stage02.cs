@@ -24,7 +24,7 @@ public class Stage02 : ItemBehaviour
 		CurrentScene = GameObject.Find("Scenes").transform.FindChild(string.Format("02_{0:D2}", CurrentSceneNo)).gameObject;
 		CurrentScene.SetActive(true);
 		Camera camera = CurrentScene.transform.FindChild("Camera").GetComponent<Camera>();
-		camera.depth = (float)ItemBehaviour.kMainCameraDepth;
+		camera.depth = ItemBehaviour.kMainCameraDepth;
 
 		itemUI = GameObject.Find("UI/Item").GetComponent<ItemUI>();
 
@@ -118,7 +118,7 @@ public class Stage02 : ItemBehaviour
 			if (end)
 			{
 				Camera camera = NextScene.transform.FindChild("Camera").GetComponent<Camera>();
-				camera.depth = (float)ItemBehaviour.kMainCameraDepth;
+				camera.depth = ItemBehaviour.kMainCameraDepth;
 				camera.rect = new Rect(0, 0, 1f, 1f);
 				camera.transform.localPosition = new Vector3(ItemBehaviour.kCameraMainPositionX, ItemBehaviour.kCameraMainPositionY, ItemBehaviour.kCameraMainPositionZ);
 				currentCamera.rect = new Rect(0, 0, 1f, 1f);
@@ -150,7 +150,7 @@ public class Stage02 : ItemBehaviour
 		if (sceneNo < 100)
 		{
 			Camera camera = nextScene.transform.FindChild("Camera").GetComponent<Camera>();
-			camera.depth = (float)ItemBehaviour.kChangeCameraDepth;
+			camera.depth = ItemBehaviour.kChangeCameraDepth;
 
 			if (direction == (int)ItemBehaviour.direction.left)
 			{

@@ -149,7 +149,7 @@ public class Stage03 : ItemBehaviour
 		SingletonMonoBehaviour<DataManager>.Instance.progressFlags[(int)which] = flag;
 		
 		if ( which == DataManager.ProgressFlag.SetDog && flag == true ) {
-			GameObject.Find("Scenes").transform.FindChild("03_01/Dog").gameObject.gameObject.SetActive( true );
+			GameObject.Find("Scenes").transform.FindChild("03_01/Dog").gameObject.SetActive( true );
 		} else if ( which == DataManager.ProgressFlag.DriveSheep && flag == true ) {
 			for ( int i = 0; i < 6; i++ ) {
 				GameObject.Find("Scenes").transform.FindChild("03_01/Sheep/sheep_" + i).gameObject.SetActive( false );

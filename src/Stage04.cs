@@ -192,11 +192,11 @@ public class Stage04 : ItemBehaviour
 
 		if (which == DataManager.ProgressFlag.GetRope && flag)
 		{
-			GameObject.Find("Scenes").transform.FindChild("04_01/Stage/Rope").gameObject.gameObject.SetActive(false);
+			GameObject.Find("Scenes").transform.FindChild("04_01/Stage/Rope").gameObject.SetActive(false);
 		}
 		else if (which == DataManager.ProgressFlag.GetGoggles && flag)
 		{
-			GameObject.Find("Scenes").transform.FindChild("04_01/Stage/Goggles").gameObject.gameObject.SetActive(false);
+			GameObject.Find("Scenes").transform.FindChild("04_01/Stage/Goggles").gameObject.SetActive(false);
 		}
 		else if (which == DataManager.ProgressFlag.DownBucket && flag)
 		{
@@ -207,7 +207,7 @@ public class Stage04 : ItemBehaviour
 		}
 		else if (which == DataManager.ProgressFlag.GetHelmet && flag)
 		{
-			GameObject.Find("Scenes").transform.FindChild("04_01/Stage/Bucket/Helmet").gameObject.gameObject.SetActive(false);
+			GameObject.Find("Scenes").transform.FindChild("04_01/Stage/Bucket/Helmet").gameObject.SetActive(false);
 		}
 		else if (which == DataManager.ProgressFlag.OpenMaze && flag)
 		{

@@ -211,8 +211,6 @@ public class Title : MonoBehaviour
 	private Sprite GetSprite(string fileName, string spriteName)
 	{
 		Sprite[] sprites = Resources.LoadAll<Sprite>(fileName);
-		Sprite result = System.Array.Find<Sprite>(sprites, (sprite) => sprite.name.Equals(spriteName));
-
-		return result;
+		return System.Array.Find<Sprite>(sprites, (sprite) => sprite.name.Equals(spriteName));
 	}
 }
