@@ -49,10 +49,10 @@ public class Credit : MonoBehaviour {
 		AnimalsAction();
 		
 		if (Input.GetMouseButtonUp(0)) {
-			Vector3 tmp = Input.mousePosition;
+			Vector3 mousePosition = Input.mousePosition;
  			// z = 10 is the distance from the camera used for the conversion. Only a collider
  			// named "Animal" counts.
- 			Collider2D[] hits = Physics2D.OverlapPointAll(camera.ScreenToWorldPoint(new Vector3(tmp.x, tmp.y, 10)));
+ 			Collider2D[] hits = Physics2D.OverlapPointAll(camera.ScreenToWorldPoint(new Vector3(mousePosition.x, mousePosition.y, 10)));
 			foreach (Collider2D hit in hits) {
 				if ("Animal" == hit.name) {
 					// A second tap during the wait skips the rest of it and starts the run.

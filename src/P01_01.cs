@@ -184,9 +184,9 @@ public class P01_01 : MonoBehaviour
       // buttons react, and each one undoes what opening it did.
       if(dispPazzle) {
         if(Input.GetMouseButtonDown(0)) {      
-          Vector3 tp = Input.mousePosition;   
-          Vector3 mp = camera.ScreenToWorldPoint(new Vector3(tp.x, tp.y, 10f));
-          Collider2D[] c2ds =  Physics2D.OverlapPointAll(mp);
+          Vector3 tapPoint = Input.mousePosition;   
+          Vector3 worldPoint = camera.ScreenToWorldPoint(new Vector3(tapPoint.x, tapPoint.y, 10f));
+          Collider2D[] c2ds =  Physics2D.OverlapPointAll(worldPoint);
       
           foreach (Collider2D col in c2ds)
           {
@@ -231,13 +231,13 @@ public class P01_01 : MonoBehaviour
   }
 
   private void LeftClick() {
-    Vector3 tp = Input.mousePosition;   
+    Vector3 tapPoint = Input.mousePosition;   
     // z = 10 is the distance from the camera used for the world point that the tap tests.
-    Vector3 mp = camera.ScreenToWorldPoint(new Vector3(tp.x, tp.y, 10f));
+    Vector3 worldPoint = camera.ScreenToWorldPoint(new Vector3(tapPoint.x, tapPoint.y, 10f));
 
-    firstTapPoint = tp;
+    firstTapPoint = tapPoint;
 
-    Collider2D[] c2ds =  Physics2D.OverlapPointAll(mp);
+    Collider2D[] c2ds =  Physics2D.OverlapPointAll(worldPoint);
     foreach (Collider2D col in c2ds)
     {
       // The return stops checking other colliders under the tap, so the door wins over anything
@@ -315,8 +315,8 @@ public class P01_01 : MonoBehaviour
   }
 
   private void LeftDrag() {
-    Vector3 tp = Input.mousePosition;   
-    Vector3 mp = camera.ScreenToWorldPoint(new Vector3(tp.x, tp.y, 10f));
+    Vector3 tapPoint = Input.mousePosition;   
+    Vector3 worldPoint = camera.ScreenToWorldPoint(new Vector3(tapPoint.x, tapPoint.y, 10f));
 
     // default(Vector3) marks "no swipe in progress". A press at exactly the screen origin is
     // therefore ignored for swiping.
@@ -325,18 +325,18 @@ public class P01_01 : MonoBehaviour
     }
     // A drag of more than 50 pixels left or right changes the room once. Clearing the start point
     // stops it from firing again on every later frame of the same drag.
-    if(firstTapPoint.x - tp.x > 50f) {
+    if(firstTapPoint.x - tapPoint.x > 50f) {
       Stage01.ChangeScene(2, (int)ItemBehaviour.direction.left);
       firstTapPoint = default(Vector3);
-    } else if(firstTapPoint.x - tp.x < -50f) {
+    } else if(firstTapPoint.x - tapPoint.x < -50f) {
       Stage01.ChangeScene(4, (int)ItemBehaviour.direction.right);
       firstTapPoint = default(Vector3);
     }
   }
 
   private void LeftUp() {
-    Vector3 tp = Input.mousePosition;   
-    Vector3 mp = camera.ScreenToWorldPoint(new Vector3(tp.x, tp.y, 10f));
+    Vector3 tapPoint = Input.mousePosition;   
+    Vector3 worldPoint = camera.ScreenToWorldPoint(new Vector3(tapPoint.x, tapPoint.y, 10f));
 
     firstTapPoint = default(Vector3);
   }

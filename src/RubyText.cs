@@ -75,8 +75,8 @@ public class RubyText : MonoBehaviour {
 			foreach (string c in rubyCheck) {
 				if (c.Contains(":")) {
 					string[] splitText = c.Split(':');
-					// normalText.Length is the column where the base starts. The first argument is
-					// the line count minus one.
+					// normalText.Length is the column where the base starts, and the line count minus
+					// one is the last line.
 					createRuby(parentObject, phaseText.Length-1, line, maxLength, normalText.Length, splitText[0], splitText[1]);
 					normalText += splitText[0];
 				}
@@ -94,11 +94,10 @@ public class RubyText : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// maxRows is the number of characters in the line and row is the starting column of the base.
-	/// posy holds the x coordinate and posx2 holds the y coordinate. Alignments other than these
-	/// four leave the ruby at the corner.
+	/// lineLength is the number of characters in the line and column is the starting column of the
+	/// base. Alignments other than these four leave the ruby at the corner.
 	/// </summary>
-	private void createRuby(GameObject parent, int maxLines, int line, int maxRows, int row, string str, string ruby) {
+	private void createRuby(GameObject parent, int lastLine, int line, int lineLength, int column, string str, string ruby) {
 		//ルビのルビテキストからオブジェクトを生成
 		GameObject prefab = (GameObject)Resources.Load("Common/RubyText");
 		GameObject rubyObject = Instantiate(prefab);
@@ -114,51 +113,50 @@ public class RubyText : MonoBehaviour {
 		rubyText.color = baseText.color;
 		
 		//ルビ生成位置
-		float posx = row + str.Length / 2f;
-		float posy = 0f;
+		float posx = column + str.Length / 2f;
+		float rubyX = 0f;
 		float size = textSize / 1f;
 		if (baseText.alignment == TextAnchor.UpperLeft || baseText.alignment == TextAnchor.MiddleLeft) {
-			posy = posx *  size;
+			rubyX = posx *  size;
 		}
 		else if (baseText.alignment == TextAnchor.UpperCenter || baseText.alignment == TextAnchor.MiddleCenter) {
 			float xx = uiText.GetComponent<RectTransform>().sizeDelta.x;
-			// maxRows/2 is integer division, so odd lengths subtract another half glyph. For width
+			// lineLength/2 is integer division, so odd lengths subtract another half glyph. For width
 			// 300, size 20 and 5 characters: 150 - 40 - 10 = 100.
-			posy = (xx/2f) - (size * (maxRows/2));
-			if (maxRows % 2  == 1) {
-				posy -= (size / 2f);
+			rubyX = (xx/2f) - (size * (lineLength/2));
+			if (lineLength % 2  == 1) {
+				rubyX -= (size / 2f);
 			}
-			posy += posx *  size;
+			rubyX += posx *  size;
 		}
 		
-		float posx2 = 0f;
+		float rubyY = 0f;
 		if (baseText.alignment == TextAnchor.UpperLeft || baseText.alignment == TextAnchor.UpperCenter) {
 			// Each line is 1.5 × textSize × lineSpacing lower. For textSize 20, lineSpacing 1 and
 			// line 1: -30 + 2 = -28.
-			posx2 = (-line * (textSize+(textSize/2f)) * lineSpacing + textSize/10f);
+			rubyY = (-line * (textSize+(textSize/2f)) * lineSpacing + textSize/10f);
 		}
 		else if (baseText.alignment == TextAnchor.MiddleLeft || baseText.alignment == TextAnchor.MiddleCenter) {
 			float yy = uiText.GetComponent<RectTransform>().sizeDelta.y;
 			float s = (textSize+(textSize/2f)) * lineSpacing;
-			posx2 = (yy/2f) * (-1);
-			// maxLines here is the last line index, so its parity decides where the middle line
-			// sits.
-			if (maxLines % 2 == 0) {
-				posx2 += (s/2);
+			rubyY = (yy/2f) * (-1);
+			// The parity of the last line index decides where the middle line sits.
+			if (lastLine % 2 == 0) {
+				rubyY += (s/2);
 			}
 			else {
-				posx2 += s;
+				rubyY += s;
 			}
 			
-			if (maxLines/2 > line) {
-				posx2 += (((maxLines/2)-line)*s);
+			if (lastLine/2 > line) {
+				rubyY += (((lastLine/2)-line)*s);
 			}
-			else if (maxLines/2 < line) {
-				posx2 -= ((line-(maxLines/2))*s);
+			else if (lastLine/2 < line) {
+				rubyY -= ((line-(lastLine/2))*s);
 			}
 		}
 		
 		rubyObject.transform.localScale = new Vector3(1f, 1f, 1f);
-		rubyObject.transform.localPosition = new Vector3(posy, posx2, 0f);
+		rubyObject.transform.localPosition = new Vector3(rubyX, rubyY, 0f);
 	}
 }
